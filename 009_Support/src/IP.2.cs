@@ -1,0 +1,7 @@
+namespace Support
+{
+	public partial class IP
+	{
+		public delegate void Ping(int MinDelay, int AverageDelay, int MaxDelay);
+	}
+}

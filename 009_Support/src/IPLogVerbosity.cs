@@ -1,0 +1,10 @@
+namespace Support
+{
+	public partial class IP
+	{
+		public enum IPLogVerbosity
+		{
+			Simple, Advanced, Detailed
+		}
+	}
+}
