@@ -46,24 +46,34 @@ namespace GameplayTimeTracker
         FirstRunDate,
         LastRunDate,
         RunCount,
-        FolderSize
-    }
-
-    public enum ProcessArchitecture
-    {
-        Win32,
-        Win64
+        /// <summary>
+        /// Disk space used by the application's folder.
+        /// </summary>
+        ApplicationCatalogueSize
     }
 
     /// <summary>
-    /// None means no corner has been chosen.
+    /// Unknown is first, so it is the default value.
+    /// </summary>
+    public enum ProcessArchitecture
+    {
+        Unknown,
+        Is32Bit,
+        Is64Bit,
+        Force32Bit
+    }
+
+    /// <summary>
+    /// Disabled means no overlay indicator is shown.
     /// </summary>
     public enum WindowLocation
     {
-        None,
-        TopLeft,
-        TopRight,
-        BottomLeft,
-        BottomRight
+        Disabled,
+        Default,
+        Center,
+        UpperLeftCorner,
+        UpperRightCorner,
+        BottomLeftCorner,
+        BottomRightCorner
     }
 }

@@ -268,7 +268,7 @@ namespace GameplayTimeTracker
             if (ApplicationCore.Instance.Entities.Applications.Items.Count > 0)
             {
                 // Truncates, so 2.9 days counts as 2.
-                rank = Convert.ToInt32(Math.Truncate(ApplicationCore.Instance.Entities.Applications.Items.Sum(a => a.Statistics.Runtime.Total.Full.TotalDays)));
+                rank = Convert.ToInt32(System.Math.Truncate(ApplicationCore.Instance.Entities.Applications.Items.Sum(a => a.Statistics.Runtime.Total.Full.TotalDays)));
             }
             else
             {

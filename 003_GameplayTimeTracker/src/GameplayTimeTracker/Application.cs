@@ -654,7 +654,7 @@ namespace GameplayTimeTracker
 
                     // ApplicationType is written by whichever of the subtype checks below matches
                     // this instance.
-                    databaseRecord.ApplicationType = ApplicationType.WinApiApplication.ToString();
+                    databaseRecord.ApplicationType = ApplicationType.WinApi.ToString();
                 }
 
                 // UWP specific data
@@ -667,7 +667,7 @@ namespace GameplayTimeTracker
                     databaseRecord.UwpActivationLink = uwpApplication.ActivationLink;
                     databaseRecord.UwpLargeImageFileName = uwpApplication.LargeImageFileName;
 
-                    databaseRecord.ApplicationType = ApplicationType.UwpApplication.ToString();
+                    databaseRecord.ApplicationType = ApplicationType.Uwp.ToString();
                 }
 
                 // Emulated data
@@ -675,7 +675,7 @@ namespace GameplayTimeTracker
 
                 if (emulatedApplication != null)
                 {
-                    databaseRecord.ApplicationType = ApplicationType.EmulatedApplication.ToString();
+                    databaseRecord.ApplicationType = ApplicationType.Emulated.ToString();
                 }
 
                 context.SaveChanges();

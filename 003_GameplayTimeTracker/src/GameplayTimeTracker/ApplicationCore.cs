@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
-using GameplayTimeTracker.Support;
+using Support;
 using GameplayTimeTracker.Properties;
 using System.Speech.Synthesis;
 

@@ -337,7 +337,7 @@ namespace GameplayTimeTracker
                             break;
 
                         // UwpApplication
-                        case ApplicationType.UniversalWindowsPlatform:
+                        case ApplicationType.Uwp:
                             // UWP applications take their package debug settings from the
                             // ApplicationCore singleton at load time.
                             application = new UwpApplication(ApplicationCore.Instance.PackageDebugSettings);
@@ -348,9 +348,9 @@ namespace GameplayTimeTracker
                             application = new EmulatedApplication();
                             break;
 
-                        // Records of type Unknown are skipped without failing the load, while any
+                        // Records of type Unsupported are skipped without failing the load, while any
                         // other unhandled type ends it with false.
-                        case ApplicationType.Unknown:
+                        case ApplicationType.Unsupported:
                             continue;
 
                         default:
@@ -638,7 +638,7 @@ namespace GameplayTimeTracker
 
                 // The is check guards against the null from as. Non-WinApi items and other
                 // architectures fall into neither this group nor the 32-bit one.
-                if (item is WinApiApplication && application.Architecture == ProcessArchitecture.Process64Bit)
+                if (item is WinApiApplication && application.Architecture == ProcessArchitecture.Is64Bit)
                 {
                     yield return item;
                 }
@@ -651,7 +651,7 @@ namespace GameplayTimeTracker
             {
                 var application = item as WinApiApplication;
 
-                if (item is WinApiApplication && application.Architecture == ProcessArchitecture.Process32Bit)
+                if (item is WinApiApplication && application.Architecture == ProcessArchitecture.Is32Bit)
                 {
                     yield return item;
                 }

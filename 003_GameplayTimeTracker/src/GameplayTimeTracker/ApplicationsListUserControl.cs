@@ -1127,7 +1127,7 @@ namespace GameplayTimeTracker
                     this.ParentForm.ShowErrorMessage(ApplicationCore.Instance.Localization.LocalizeString("{ErrorMessage_ApplicationIsNotInstalled}"));
                     return;
                 }
-                uwpApplication.GenerateDescription();
+                uwpApplication.GenerateDescription(null);
                 uwpApplication.SaveProperties();
                 uwpApplication.SaveIcons();
                 ShowApplications(null);
@@ -1141,7 +1141,7 @@ namespace GameplayTimeTracker
                     this.ParentForm.ShowErrorMessage(ApplicationCore.Instance.Localization.LocalizeString("{ErrorMessage_ApplicationIsNotInstalled}"));
                     return;
                 }
-                winApiApplication.GenerateDescription();
+                winApiApplication.GenerateDescription(null);
                 winApiApplication.SaveProperties();
                 winApiApplication.SaveIcons();
                 ShowApplications(null);

@@ -76,7 +76,7 @@ namespace GameplayTimeTracker
             DirectInputWrapper = default(DirectInputWrapper);
             // default of the enum is its zero-valued member.
             applicationListColumn1 = default(ListViewColumnParameter);
-            applicationListColumn2 = ListViewColumnParameter.TotalTime;
+            applicationListColumn2 = ListViewColumnParameter.TotalRuntime;
             // null means no backup folder has been chosen; BackupFolderPathExists reports false
             // for it.
             backupFolderPath = null;

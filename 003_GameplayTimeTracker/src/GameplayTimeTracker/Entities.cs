@@ -170,7 +170,7 @@ namespace GameplayTimeTracker
         {
             try
             {
-                using (RegistryKey key = Registry.CurrentUser.OpenSubKey("SOFTWARE\\garrotra\\GameplayTimeTracker\\LastApplication", true))
+                using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\garrotra\\GameplayTimeTracker\\LastApplication", true))
                 {
                     if (key==null) return;
 

@@ -2,20 +2,20 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
 
-namespace GamePlayTimeTracker{
-  internal class FXClass{
-    public static void FormDisable(Form form){
-      if(form==null)return;
-      if(form.IsDisposed)return;
+namespace Support{
+  internal static class FXClass{
+    public static Form FormDisable(this Form form){
+      if(form==null)return null;
+      if(form.IsDisposed)return null;
       // A minimised or collapsed form has no client area to capture, so both calls do nothing.
       if(form.ClientSize.Width==0 || form.ClientSize.Height==0)
-        return;
+        return form;
       foreach(Control ctl in form.Controls){
         if(ctl.Name=="_DisableForm_PictureBox"){
           // Nested disable requests only bump the counter stored in the overlay's Tag; no second
           // snapshot is taken.
           ctl.Tag=(int)ctl.Tag+1;
-          return;
+          return form;
         }
       }
       Bitmap bmp=new Bitmap(form.Width, form.Height, PixelFormat.Format24bppRgb);
@@ -51,8 +51,9 @@ namespace GamePlayTimeTracker{
       pb.Parent=form;
       pb.BringToFront();
       pb.Visible=true;
+      return form;
     }
-    public static void FormEnable(Form form){
+    public static void FormEnable(this Form form){
       if(form==null)return;
       if(form.IsDisposed)return;
       if(form.ClientSize.Width==0 || form.ClientSize.Height==0)

@@ -10,7 +10,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using DirectXInterface;
-using GameplayTimeTracker.Serializers;
 using Microsoft.Win32;
 using Support;
 using Support.DisplayDeviceWinApi;
@@ -385,12 +384,12 @@ namespace GameplayTimeTracker
             }
             else
             {
-                ApplicationCore.Instance.Entities.ConfigurationSettings.DirectInputWrapper = DirectInputWrapper.Mdx;
+                ApplicationCore.Instance.Entities.ConfigurationSettings.DirectInputWrapper = DirectInputWrapper.ManagedDirectX;
             }
 
             bool success = false;
 
-            if (ApplicationCore.Instance.Entities.ConfigurationSettings.DirectInputWrapper == DirectInputWrapper.Mdx)
+            if (ApplicationCore.Instance.Entities.ConfigurationSettings.DirectInputWrapper == DirectInputWrapper.ManagedDirectX)
             {
                 Log.LogEventToFile("Using Managed DirectX");
 
@@ -899,11 +898,11 @@ namespace GameplayTimeTracker
                     {
                         if (usesDirectX)
                         {
-                            myWinApiApp.Platform = GraphicsPlatform.Direct3D;
+                            myWinApiApp.Platform = GraphicsPlatform.DirectX;
                         }
                         else
                         {
-                            myWinApiApp.Platform = GraphicsPlatform.Undefined;
+                            myWinApiApp.Platform = GraphicsPlatform.Unknown;
                         }
                     }
 
@@ -982,11 +981,11 @@ namespace GameplayTimeTracker
                         {
                             if (usesDirectX)
                             {
-                                myWinApiApp.Platform = GraphicsPlatform.Direct3D;
+                                myWinApiApp.Platform = GraphicsPlatform.DirectX;
                             }
                             else
                             {
-                                myWinApiApp.Platform = GraphicsPlatform.Undefined;
+                                myWinApiApp.Platform = GraphicsPlatform.Unknown;
                             }
                         }
 

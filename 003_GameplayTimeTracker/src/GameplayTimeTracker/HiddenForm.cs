@@ -20,7 +20,7 @@ namespace GameplayTimeTracker {
 
     #region Serializers
 
-    using Serializers.Application;
+
 
     #endregion;
 

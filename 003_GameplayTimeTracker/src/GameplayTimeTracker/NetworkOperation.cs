@@ -1,4 +1,4 @@
-namespace GamePlayTimeTracker
+namespace GameplayTimeTracker
 {
 	#region Types for Network
 

@@ -2,17 +2,17 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace GamePlayTimeTracker
+namespace GameplayTimeTracker
 {
     /// <summary>
     /// Pie chart window. The chart and its legend are linked to each other in the designer through
     /// ParentChart and ChildChartLegend. The chart and the two value labels are internal so the
     /// owning code can fill them.
     /// </summary>
-    public class PieChartForm : Form
+    internal class PieChartForm : Form
     {
-        internal WindowsFormsApplication1.MyPieChart myPieChart1;
-        internal WindowsFormsApplication1.MyPieChartLegend myPieChartLegend1;
+        internal Controls.PieChart myPieChart1;
+        internal Controls.PieChartLegend myPieChartLegend1;
         private Label label12;
         private Label label1;
         private Label label3;
@@ -20,9 +20,29 @@ namespace GamePlayTimeTracker
         internal Label totalRuntimeLabel;
         internal Label groupNameLabel;
 
-        private void SetColorScheme()
+        /// <summary>
+        /// Name of the charted group; null (the chart of all groups) hides the group name line.
+        /// </summary>
+        public string GroupName
         {
-          BackColor = HiddenForm.baseColor;
+            get { return groupNameLabel.Text; }
+            set
+            {
+                groupNameLabel.Text = value;
+                groupNameLabel.Visible = value != null;
+                label3.Visible = value != null;
+            }
+        }
+
+        public string TotalRuntimeText
+        {
+            get { return totalRuntimeLabel.Text; }
+            set { totalRuntimeLabel.Text = value; }
+        }
+
+        public Controls.PieChart PieChartControl
+        {
+            get { return myPieChart1; }
         }
 
         /// <summary>
@@ -33,11 +53,8 @@ namespace GamePlayTimeTracker
         public PieChartForm()
         {
             InitializeComponent();
-            // Runs after InitializeComponent so the shared base colour is applied to a form whose
-            // controls already exist.
-            SetColorScheme();
             // Localization is called last, once every label created above is in place.
-            HiddenForm.Instance.Localization.LocalizeForm(this);
+            ApplicationCore.Instance.Localization.LocalizeForm(this);
         }
 
         /// <summary>
@@ -67,8 +84,8 @@ namespace GamePlayTimeTracker
             this.label2 = new System.Windows.Forms.Label();
             this.totalRuntimeLabel = new System.Windows.Forms.Label();
             this.groupNameLabel = new System.Windows.Forms.Label();
-            this.myPieChartLegend1 = new WindowsFormsApplication1.MyPieChartLegend();
-            this.myPieChart1 = new WindowsFormsApplication1.MyPieChart();
+            this.myPieChartLegend1 = new Controls.PieChartLegend();
+            this.myPieChart1 = new Controls.PieChart();
             this.SuspendLayout();
             // 
             // label12

@@ -170,7 +170,7 @@ namespace GameplayTimeTracker
                                     {
                                         offset = Convert.ToInt32(graphInterval - minValueY % graphInterval);
                                     }
-                                    int correctedMinValueY = Convert.ToInt32(Math.Ceiling(minValueY / graphInterval)) * graphInterval;
+                                    int correctedMinValueY = Convert.ToInt32(System.Math.Ceiling(minValueY / graphInterval)) * graphInterval;
                                     for (int intervalIndex = 1; intervalIndex < height / k / graphInterval; intervalIndex++)
                                     {
                                         valueY = height - Convert.ToInt32((offset + graphInterval * intervalIndex) * k);

@@ -430,7 +430,7 @@ namespace GameplayTimeTracker
         private void RawInputHelper_GameControllerButtonClicked(object sender, RawInput.GameControllerButtonClickedEventArgs e)
         {
             // Only presses count, so releasing a button does not add a second click.
-            if (e.ButtonState == RawInput.ButtonState.Pressed)
+            if (e.ButtonState == RawInput.ButtonState.ButtonDown)
             {
                 this.UpdateGameControllerButtonClicks();
             }
@@ -439,7 +439,7 @@ namespace GameplayTimeTracker
         private void RawInputWrapper_GameControllerHatSwitchDirectionChanged(object sender, RawInput.GameControllerHatSwitchDirectionChangedEventArgs e)
         {
             // Only the pressed state counts, as with buttons.
-            if (e.HatSwitchState == RawInput.HatSwitchState.Pressed)
+            if (e.HatSwitchState == RawInput.HatSwitchState.HatSwitchPressed)
             {
                 this.UpdateGameControllerButtonClicks();
             }

@@ -7,8 +7,6 @@ namespace GameplayTimeTracker
 
     using Microsoft.Win32;
 
-    using ApplicationCore = GameplayTimeTracker.ApplicationCore;
-
     /// <summary>
     /// A profile is a folder under UserProfilesPath named after UserName. Path is recomputed on
     /// each read, so renaming the user moves the path.

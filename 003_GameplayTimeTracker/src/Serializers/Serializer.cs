@@ -172,7 +172,7 @@ namespace Serializers {
         /// than catch.
         /// </summary>
         public static object LoadFromFile(string fileName, Type serializableType, 
-                                          string customNamespace, int currentSchemaVersion) {
+                                          string customNamespace = null, int currentSchemaVersion = 0) {
             try {
                 var listItemsDeserializer = new XmlSerializer(serializableType);
                 using (var memoryStream = new MemoryStream()) {

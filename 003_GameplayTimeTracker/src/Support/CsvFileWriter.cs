@@ -34,7 +34,7 @@ namespace Support
     }
 
 
-    public void WriteRow(string[] values)
+    public void WriteRow(params string[] values)
     {
       if (this.streamWriter == null)
         return;

@@ -1,4 +1,5 @@
 using Microsoft.Win32.SafeHandles;
+using Support.WinApi;
 using System;
 using System.Security.Permissions;
 

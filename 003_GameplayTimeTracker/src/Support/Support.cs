@@ -122,7 +122,7 @@ namespace Support
 
 	internal static class SupportMessages
 	{
-		public static void ShowInformationMessage(Form ownerForm, string text)
+		public static void ShowInformationMessage(this Form ownerForm, string text)
 		{
 			try
 			{
@@ -157,7 +157,7 @@ namespace Support
 			}
 		}
 
-		public static void ShowErrorMessage(Form ownerForm, string text)
+		public static void ShowErrorMessage(this Form ownerForm, string text)
 		{
 			try
 			{
@@ -186,7 +186,7 @@ namespace Support
 			}
 		}
 
-		public static bool ShowWarningMessage(Form ownerForm, string text)
+		public static bool ShowWarningMessage(this Form ownerForm, string text)
 		{
 			try
 			{
@@ -220,7 +220,7 @@ namespace Support
 			}
 		}
 
-		public static bool ShowConfirmationMessage(Form ownerForm, string text)
+		public static bool ShowConfirmationMessage(this Form ownerForm, string text)
 		{
 			try
 			{
@@ -256,7 +256,7 @@ namespace Support
 		{
 			try
 			{
-				switch (MessageBox.Show(FXClass.FormDisable(ownerForm), text, Application.ProductName,
+				switch (MessageBox.Show(FXClass.FormDisable(ownerForm), text, System.Windows.Forms.Application.ProductName,
 					MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button3))
 				{
 					case DialogResult.Yes:
@@ -393,7 +393,7 @@ namespace Support
 
 	internal static class SupportStrings
 	{
-		public static string Join(string separator, string[] values)
+		public static string Join(string separator, params string[] values)
 		{
 			StringBuilder builder = new StringBuilder();
 			for (int i = 0; i < values.Length; i++)

@@ -312,27 +312,28 @@ namespace MigrateXmlToSqlite
                         // That failure ends the whole migration in the catch block below.
                         myApplication.InfoFinished = (bool)myApplicationsSerializer.Notes.Finished;
 
-                        // The UWP type also takes the general-process fields. Browser-mode entries
-                        // are skipped with continue, which happens after their data has already
-                        // been read but before the Add, so no row is stored for them.
+                        // The UWP type also takes the general-process fields. Unsupported
+                        // (browser-based) entries are skipped with continue, which happens after
+                        // their data has already been read but before the Add, so no row is
+                        // stored for them.
                         Boolean generalProcessModeApplication = false;
                         Boolean uwpProcessModeApplication = false;
                         switch ((ApplicationType)myApplicationsSerializer.Information.Type)
                         {
-                            case ApplicationType.GeneralProcessMode:
+                            case ApplicationType.WinApi:
                                 generalProcessModeApplication = true;
                                 break;
 
-                            case ApplicationType.UwpProcessMode:
+                            case ApplicationType.Uwp:
                                 generalProcessModeApplication = true;
                                 uwpProcessModeApplication = true;
                                 break;
 
-                            case ApplicationType.ExternalBrowserMode:
+                            case ApplicationType.Emulated:
                                 generalProcessModeApplication = true;
                                 break;
 
-                            case ApplicationType.BrowserMode:
+                            case ApplicationType.Unsupported:
                                 continue;
 
                             default:

@@ -273,9 +273,9 @@ namespace Serializers
         }
 
         /// <summary>
-        /// Matching ignores case, so "WinAPI" and "winapi" are treated alike. Each current value
+        /// Matching ignores case, so "WinApi" and "winapi" are treated alike. Each current value
         /// has one or more older spellings that map to it. For example, both "standalone" and
-        /// "winapi" become WinAPI.
+        /// "winapi" become WinApi. Browser-based applications are no longer supported.
         /// </summary>
         public void ReadXml(System.Xml.XmlReader reader)
         {
@@ -285,20 +285,21 @@ namespace Serializers
             // Convert string value to enum type value.
             switch (value.ToLowerInvariant())
             {
+                case "unsupported":
                 case "browserbased":
                 // Older spelling of the same value, kept so older files still load.
                 case "browser-based":
-                    internalValue = ApplicationType.BrowserBased;
+                    internalValue = ApplicationType.Unsupported;
 
                     break;
                 case "winapi":
-                // Older name for what is now WinAPI.
+                // Older name for what is now WinApi.
                 case "standalone":
-                    internalValue = ApplicationType.WinAPI;
+                    internalValue = ApplicationType.WinApi;
 
                     break;
                 case "uwp":
-                    internalValue = ApplicationType.UWP;
+                    internalValue = ApplicationType.Uwp;
 
                     break;
                 case "emulated":
@@ -390,11 +391,11 @@ namespace Serializers
                 switch (value.ToLowerInvariant())
                 {
                     case "slimdx":
-                        internalValue = DirectInputWrapper.SlimDX;
+                        internalValue = DirectInputWrapper.SharpDX;
 
                         break;
                     case "directxforvisualbasic":
-                        internalValue = DirectInputWrapper.DirectXForVisualBasic;
+                        internalValue = DirectInputWrapper.ManagedDirectX;
 
                         break;
                     // An unknown value throws and stops deserialization of the whole file.
@@ -869,7 +870,7 @@ namespace Serializers
             BackupGameFilesAfterEachSession = true;
             OverrideOverlayWindowLocation = false;
             // The same default applies when the element is absent.
-            OverlayWindowLocation = WindowLocation.TopLeftScreenCorner;
+            OverlayWindowLocation = WindowLocation.UpperLeftCorner;
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace Support
 			return sb.ToString();
 		}
 
-		public static byte[] BinHexStringToByteArray(string hex)
+		public static byte[] BinHexStringToByteArray(this string hex)
 		{
 			// Each byte needs exactly two hex digits.
 			if ((hex.Length % 2) == 1)
@@ -85,7 +85,7 @@ namespace Support
 			return null;
 		}
 
-		public static string NullIfWhiteSpace(string value)
+		public static string NullIfWhiteSpace(this string value)
 		{
 			if (!string.IsNullOrWhiteSpace(value))
 				return value;

@@ -7,27 +7,17 @@ using System.Linq;
 using System.Threading;
 using System.Globalization;
 using Microsoft.Win32;
-using GamePlayTimeTracker.Support;
-using GamePlayTimeTracker.OverlayWindows;
+using Support;
 
-namespace GamePlayTimeTracker.Controls
+namespace GameplayTimeTracker
 {
 	#region UserControl class
 
 	/// <summary>
 	/// This class represents a user control with application settings
 	/// </summary>
-    public class SettingsUserControl : UserControl
+    internal class SettingsUserControl : UserControl
 	{
-		#region Internal properties
-
-		/// <summary>
-		/// List of interface cultures displayed in languageComboBox
-		/// </summary>
-		private List<CultureInfo> interfaceCulturesList = null;
-		
-		#endregion
-
 		#region Class constructor
 
 		/// <summary>
@@ -39,6 +29,20 @@ namespace GamePlayTimeTracker.Controls
 			this.InitializeComponent();
 		}
 		
+		#endregion
+
+		#region Properties
+
+		internal Label LastVersionCheckTimeLabel
+		{
+			get { return this.lastVersionCheckTimeLabel; }
+		}
+
+		internal ListBox GamingDevicesListBox
+		{
+			get { return this.gamingDevicesListBox; }
+		}
+
 		#endregion
 		
 		#region Class support methods
@@ -54,13 +58,13 @@ namespace GamePlayTimeTracker.Controls
 			this.userProfilesListBox.Items.Clear();
 			
 			// Iterate through all registered user profiles
-			foreach (MyUserProfile userProfile in HiddenForm.Instance.UserProfiles.Entries)
+			foreach (UserProfile userProfile in ApplicationCore.Instance.UserProfiles.Items)
 			{
 				this.userProfilesListBox.Items.Add(userProfile.UserName);
 			}
 			
 			// Display current user profile
-			this.userProfilesListBox.SelectedIndex = HiddenForm.Instance.UserProfiles.Entries.IndexOf(HiddenForm.Instance.UserProfiles.GetCurrentProfile());
+			this.userProfilesListBox.SelectedIndex = ApplicationCore.Instance.UserProfiles.Items.IndexOf(ApplicationCore.Instance.UserProfiles.CurrentProfile);
 		}
 		
 		#endregion
@@ -68,46 +72,21 @@ namespace GamePlayTimeTracker.Controls
 		#region User control event handlers
 		
 		/// <summary>
-		/// This event is called when elements of overlayWindowLocationComboBox need formatting
-		/// </summary>
-		private void overlayWindowLocationComboBox_Format(object sender, ListControlConvertEventArgs e)
-		{
-			// e.Value is the boxed enum, so the key is built from the member name. Every
-			// MyWindowLocation member needs a "{MyWindowLocationEnum_<name>}" entry. The item
-			// itself stays an enum, which the SelectedItem cast relies on.
-			e.Value = HiddenForm.GetLocalizedString("{MyWindowLocationEnum_" + e.Value.ToString() + "}");
-		}
-
-		/// <summary>
-		/// This event is called when elements of directInputWrapperComboBox need formatting
-		/// </summary>
-		private void directInputWrapperComboBox_Format(object sender, ListControlConvertEventArgs e)
-		{
-			// The same scheme for MyDirectInputWrapper members, with keys
-			// "{MyDirectInputWrapperEnum_<name>}".
-			e.Value = HiddenForm.GetLocalizedString("{MyDirectInputWrapperEnum_" + e.Value.ToString() + "}");
-		}
-		
-		/// <summary>
 		/// This event is raised when user changes interface culture in UI
 		/// </summary>
 		private void languageComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// Load leaves the selection at -1 when the stored culture's native name is not in the
-			// list. Without this guard the -1 would be used as an index into interfaceCulturesList
-			// and throw.
+			// Load leaves the selection at -1 when the stored culture is not in the list. Without
+			// this guard the -1 would be used as an index into InterfaceCultureItems and throw.
 			if (this.languageComboBox.SelectedIndex == -1) return;
 
-			// Remember current interface culture
-			HiddenForm.Instance.Configuration.InterfaceCulture = this.interfaceCulturesList[this.languageComboBox.SelectedIndex];
-			
-			// Change interface culture
-			System.Threading.Thread.CurrentThread.CurrentCulture = HiddenForm.Instance.Configuration.InterfaceCulture;
-			// Only the calling thread's cultures change. Text already shown is not rebuilt, and
-			// the restart button says a restart is needed for the change to take effect.
-			System.Threading.Thread.CurrentThread.CurrentUICulture = HiddenForm.Instance.Configuration.InterfaceCulture;
+			// Remember current interface culture; the setter also changes the calling thread's
+			// cultures. Text already shown is not rebuilt, and the restart button says a restart
+			// is needed for the change to take effect.
+			ApplicationCore.Instance.Entities.ConfigurationSettings.InterfaceCulture = ApplicationCore.Instance.Entities.ConfigurationSettings.InterfaceCultureItems[this.languageComboBox.SelectedIndex].Value;
 
-			HiddenForm.Instance.Localization.SetCurrentCulture(System.Threading.Thread.CurrentThread.CurrentCulture);
+			// Item names of the other lists follow the new culture.
+			ApplicationCore.Instance.Entities.ConfigurationSettings.ApplyCulture();
 		}
 		
 		/// <summary>
@@ -118,14 +97,12 @@ namespace GamePlayTimeTracker.Controls
             // Close settings window
             this.ParentForm.Close();
 
-            // Remember restart flag
-            HiddenForm.Instance.Tag = (int)1;
+            // Remember restart flag; the program restarts after its data is saved
+            Program.RequireRestart();
+            ApplicationCore.Instance.HiddenFormInstance.Tag = (int)1;
             
             // Close current application
-            HiddenForm.Instance.Close();
-
-            // Restart current application
-            Application.Restart();
+            ApplicationCore.Instance.HiddenFormInstance.Close();
 		}
 
 		/// <summary>
@@ -137,42 +114,42 @@ namespace GamePlayTimeTracker.Controls
 			DataEntry[] dataEntries = new DataEntry[1];
 
 			DataEntry userNameEntry = new DataEntry();
-			userNameEntry.dataFormat = DataEntry.DataFormat.StringData;
-			userNameEntry.isRequired = true;
-			userNameEntry.label = HiddenForm.GetLocalizedString("User name");
+			userNameEntry.DataFormat = DataFormat.StringData;
+			userNameEntry.IsRequired = true;
+			userNameEntry.Label = ApplicationCore.Instance.Localization.LocalizeString("User name");
 			// The name field is required and starts with the localized default profile name.
-			userNameEntry.result = HiddenForm.GetLocalizedString("{DefaultUserProfileName}");
+			userNameEntry.Result = ApplicationCore.Instance.Localization.LocalizeString("{DefaultUserProfileName}");
 			dataEntries[0] = userNameEntry;
 
-			Support.FXClass.FormDisable(this.ParentForm);
+			FXClass.FormDisable(this.ParentForm);
 
-			if (CustomForms.ShowDataEntryForm(this.ParentForm, 0, 0, HiddenForm.GetLocalizedString("Add new user profile"), HiddenForm.GetLocalizedString("User profile details"), HiddenForm.GetLocalizedString("OK"), HiddenForm.GetLocalizedString("Cancel"), ref dataEntries))
+			if (CustomForms.ShowDataEntryForm(this.ParentForm, ApplicationCore.Instance.DesktopDpi, ApplicationCore.Instance.Localization.LocalizeString("Add new user profile"), ApplicationCore.Instance.Localization.LocalizeString("User profile details"), ApplicationCore.Instance.Localization.LocalizeString("OK"), ApplicationCore.Instance.Localization.LocalizeString("Cancel"), ref dataEntries))
 			{
 				// Get user name
-				string userName = dataEntries[0].result.ToString();
+				string userName = dataEntries[0].Result.ToString();
 				
 				// Get all user profiles
 				bool foundProfile = false;
-				foreach (MyUserProfile userProfile in HiddenForm.Instance.UserProfiles.Entries)
+				foreach (UserProfile userProfile in ApplicationCore.Instance.UserProfiles.Items)
 				{
 					// Names are compared ignoring letter case, so "PLAYER" is rejected when
 					// "Player" exists. Every match shows the message.
 					if (userProfile.UserName.ToLower() == userName.ToLower())
 					{
 						foundProfile = true;
-						MessageBox.Show(HiddenForm.GetLocalizedString("User profile already exists!"), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+						SupportMessages.ShowErrorMessage(this.ParentForm, ApplicationCore.Instance.Localization.LocalizeString("User profile already exists!"));
 					}
 				}
 				
 				if (foundProfile == false)
 				{
 					// Add new user profile
-					MyUserProfile newUserProfile = new MyUserProfile();
+					UserProfile newUserProfile = new UserProfile();
 					newUserProfile.UserName = userName;
-					HiddenForm.Instance.UserProfiles.Entries.Add(newUserProfile);
+					ApplicationCore.Instance.UserProfiles.AddUserProfile(newUserProfile);
 					
 					// Create new user profile directory
-					Directory.CreateDirectory(Program.UserProfilesPath + userName);
+					Directory.CreateDirectory(ApplicationCore.Instance.UserProfilesPath + userName);
 					
 					// Redisplay list of user profiles
 					this.ShowUserProfilesList();
@@ -180,11 +157,11 @@ namespace GamePlayTimeTracker.Controls
 				
 				// Both branches re-enable the parent form that was disabled before the dialog
 				// opened.
-				Support.FXClass.FormEnable(this.ParentForm);
+				FXClass.FormEnable(this.ParentForm);
 			}
 			else
 			{
-				Support.FXClass.FormEnable(this.ParentForm);
+				FXClass.FormEnable(this.ParentForm);
 			}
 		}
 
@@ -200,30 +177,30 @@ namespace GamePlayTimeTracker.Controls
 			DataEntry[] dataEntries = new DataEntry[1];
 
 			DataEntry userNameEntry = new DataEntry();
-			userNameEntry.dataFormat = DataEntry.DataFormat.StringData;
-			userNameEntry.isRequired = true;
-			userNameEntry.label = HiddenForm.GetLocalizedString("User name");
+			userNameEntry.DataFormat = DataFormat.StringData;
+			userNameEntry.IsRequired = true;
+			userNameEntry.Label = ApplicationCore.Instance.Localization.LocalizeString("User name");
 			// Starts with the current name, which is used below as the old folder name.
-			userNameEntry.result = userName;
+			userNameEntry.Result = userName;
 			dataEntries[0] = userNameEntry;
 
-			Support.FXClass.FormDisable(this.ParentForm);
+			FXClass.FormDisable(this.ParentForm);
 
-			if (CustomForms.ShowDataEntryForm(this.ParentForm, 0, 0, HiddenForm.GetLocalizedString("Edit user profile"), HiddenForm.GetLocalizedString("User profile details"), HiddenForm.GetLocalizedString("OK"), HiddenForm.GetLocalizedString("Cancel"), ref dataEntries))
+			if (CustomForms.ShowDataEntryForm(this.ParentForm, ApplicationCore.Instance.DesktopDpi, ApplicationCore.Instance.Localization.LocalizeString("Edit user profile"), ApplicationCore.Instance.Localization.LocalizeString("User profile details"), ApplicationCore.Instance.Localization.LocalizeString("OK"), ApplicationCore.Instance.Localization.LocalizeString("Cancel"), ref dataEntries))
 			{
 				// Get new user name
-				string userNameNow = dataEntries[0].result.ToString();
+				string userNameNow = dataEntries[0].Result.ToString();
 				
 				// Get all user profiles
 				bool foundProfile = false;
-				foreach (MyUserProfile userProfile in HiddenForm.Instance.UserProfiles.Entries)
+				foreach (UserProfile userProfile in ApplicationCore.Instance.UserProfiles.Items)
 				{
 					// The profile being edited is part of this check. Keeping the same name, or
 					// only changing its letter case, is reported as "already exists".
 					if (userProfile.UserName.ToLower() == userNameNow.ToLower())
 					{
 						foundProfile = true;
-						MessageBox.Show(HiddenForm.GetLocalizedString("User profile already exists!"), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+						SupportMessages.ShowErrorMessage(this.ParentForm, ApplicationCore.Instance.Localization.LocalizeString("User profile already exists!"));
 					}
 				}
 				
@@ -235,24 +212,24 @@ namespace GamePlayTimeTracker.Controls
 						// The folder is moved before the in-memory name changes. If Move throws,
 						// for example because the target folder exists, the profile keeps its old
 						// name and folder.
-						Directory.Move(Program.UserProfilesPath + userName, Program.UserProfilesPath + userNameNow);
-						MyUserProfile userProfile = HiddenForm.Instance.UserProfiles.GetProfileByName(userName);
+						Directory.Move(ApplicationCore.Instance.UserProfilesPath + userName, ApplicationCore.Instance.UserProfilesPath + userNameNow);
+						UserProfile userProfile = ApplicationCore.Instance.UserProfiles.GetProfileByName(userName);
 						userProfile.UserName = userNameNow;
 					}
 					catch
 					{
-						MessageBox.Show(HiddenForm.GetLocalizedString("Unable to rename user profile!"), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+						SupportMessages.ShowErrorMessage(this.ParentForm, ApplicationCore.Instance.Localization.LocalizeString("Unable to rename user profile!"));
 					}
 					
 					// Redisplay list of user profiles
 					this.ShowUserProfilesList();
 				}
 				
-				Support.FXClass.FormEnable(this.ParentForm);
+				FXClass.FormEnable(this.ParentForm);
 			}
 			else
 			{
-				Support.FXClass.FormEnable(this.ParentForm);
+				FXClass.FormEnable(this.ParentForm);
 			}
 		}
 
@@ -265,27 +242,27 @@ namespace GamePlayTimeTracker.Controls
 			string userName = this.userProfilesListBox.Items[this.userProfilesListBox.SelectedIndex].ToString();
 			
 			// The current profile cannot be removed. The comparison here is case-sensitive.
-			if (userName == HiddenForm.Instance.UserProfiles.GetCurrentProfile().UserName)
+			if (userName == ApplicationCore.Instance.UserProfiles.CurrentProfile.UserName)
 			{
-				MessageBox.Show(HiddenForm.GetLocalizedString("You may not delete current user profile!"), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				SupportMessages.ShowErrorMessage(this.ParentForm, ApplicationCore.Instance.Localization.LocalizeString("You may not delete current user profile!"));
 			}
 			else
 			{
 				// Ask user for confirmation
-				if (MessageBox.Show(HiddenForm.GetLocalizedString("{WarningMessage_RemoveUserProfile1}") + "\r\n\n[" + userName + "]\r\n\n" + HiddenForm.GetLocalizedString("{WarningMessage_RemoveUserProfile2}"), Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == System.Windows.Forms.DialogResult.Yes)
+				if (SupportMessages.ShowWarningMessage(this.ParentForm, ApplicationCore.Instance.Localization.LocalizeString("{WarningMessage_RemoveUserProfile1}") + "\r\n\n[" + userName + "]\r\n\n" + ApplicationCore.Instance.Localization.LocalizeString("{WarningMessage_RemoveUserProfile2}")))
 				{
 					// Delete user profile
 					try
 					{
 						// Files are deleted before the entry is removed. If the deletion throws,
 						// the profile stays listed even if some files are already gone.
-						Files.DeleteDirectoryWithFiles(Program.UserProfilesPath + userName);
-						MyUserProfile userProfile = HiddenForm.Instance.UserProfiles.GetProfileByName(userName);
-						HiddenForm.Instance.UserProfiles.Entries.Remove(userProfile);
+						Files.DeleteDirectoryWithFiles(ApplicationCore.Instance.UserProfilesPath + userName);
+						UserProfile userProfile = ApplicationCore.Instance.UserProfiles.GetProfileByName(userName);
+						ApplicationCore.Instance.UserProfiles.RemoveUserProfile(userProfile);
 					}
 					catch
 					{
-						MessageBox.Show(HiddenForm.GetLocalizedString("Unable to delete user profile!"), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+						SupportMessages.ShowErrorMessage(this.ParentForm, ApplicationCore.Instance.Localization.LocalizeString("Unable to delete user profile!"));
 					}
 					
 					// Redisplay list of user profiles
@@ -301,7 +278,7 @@ namespace GamePlayTimeTracker.Controls
 		{
             // With /select, Explorer opens the parent folder and highlights UserProfilesPath. The
             // quotes keep a path with spaces as a single argument.
-            Process.Start("explorer.exe", "/select,\"" + Program.UserProfilesPath + "\"");
+            Process.Start("explorer.exe", "/select,\"" + ApplicationCore.Instance.UserProfilesPath + "\"");
 		}
 
 		/// <summary>
@@ -311,7 +288,7 @@ namespace GamePlayTimeTracker.Controls
 		{
 			// This is wired to Click, not CheckedChanged, so setting Checked from Load does not
 			// call it. By the time Click is raised, Checked already holds the toggled value.
-			HiddenForm.Instance.Configuration.DisplayBalloonTooltips = this.displayBalloonTooltipsCheckBox.Checked;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.DisplayBalloonTooltips = this.displayBalloonTooltipsCheckBox.Checked;
 		}
 
 		/// <summary>
@@ -319,10 +296,10 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void displayGameLauncherCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
-			HiddenForm.Instance.Configuration.DisplayGameLauncherIcon = this.displayGameLauncherCheckBox.Checked;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.DisplayGameLauncherIcon = this.displayGameLauncherCheckBox.Checked;
 			// Unlike most handlers here, this one calls Apply() so the change takes effect at
 			// once. The other handlers only write the value to Configuration.
-			HiddenForm.Instance.Configuration.Apply();
+			ApplicationCore.Instance.Entities.ConfigurationSettings.Apply();
 		}
 		
 		/// <summary>
@@ -330,7 +307,7 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void displayTimeInHoursCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
-			HiddenForm.Instance.Configuration.DisplayTimeInHours = this.displayTimeInHoursCheckBox.Checked;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.DisplayTimeInHours = this.displayTimeInHoursCheckBox.Checked;
 		}
 		
 		/// <summary>
@@ -338,7 +315,7 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void displayStartupTipsCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
-			HiddenForm.Instance.Configuration.DisplayStartupTips = this.displayStartupTipsCheckBox.Checked;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.DisplayStartupTips = this.displayStartupTipsCheckBox.Checked;
 		}
 		
 		/// <summary>
@@ -346,7 +323,7 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void voiceMessagesCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
-			HiddenForm.Instance.Configuration.UseVoiceMessages = this.voiceMessagesCheckBox.Checked;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.UseVoiceMessages = this.voiceMessagesCheckBox.Checked;
 		}
 
 		/// <summary>
@@ -354,8 +331,8 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void overlayWindowLocationComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// The items are boxed MyWindowLocation values, so this cast unboxes the selected item.
-			HiddenForm.Instance.Configuration.OverlayWindowLocation = (MyWindowLocation)this.overlayWindowLocationComboBox.SelectedItem;
+			// The items are the WindowLocationItem entries of WindowLocationItems.
+			ApplicationCore.Instance.Entities.ConfigurationSettings.OverlayWindowLocation = ((WindowLocationItem)this.overlayWindowLocationComboBox.SelectedItem).Value;
 		}
 
 		/// <summary>
@@ -363,7 +340,7 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void enableAutosaveCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
-			HiddenForm.Instance.Configuration.EnableAutosave = this.enableAutosaveCheckBox.Checked;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.EnableAutosave = this.enableAutosaveCheckBox.Checked;
 		}
 		
 		/// <summary>
@@ -373,7 +350,7 @@ namespace GamePlayTimeTracker.Controls
 		{
 			// The NumericUpDown holds whole minutes, 1 to 360. For example, 90 becomes TimeSpan(0,
 			// 90, 0), which is 1 h 30 min.
-			HiddenForm.Instance.Configuration.AutosaveInterval = new TimeSpan(0, Convert.ToInt32(this.autosaveIntervalNumericUpDown.Value), 0);
+			ApplicationCore.Instance.Entities.ConfigurationSettings.AutosaveInterval = new TimeSpan(0, Convert.ToInt32(this.autosaveIntervalNumericUpDown.Value), 0);
 		}
 
 		/// <summary>
@@ -381,8 +358,8 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void autorunCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
-			HiddenForm.Instance.Configuration.EnableAutorun = this.autorunCheckBox.Checked;
-			HiddenForm.Instance.Configuration.Apply();
+			ApplicationCore.Instance.Entities.ConfigurationSettings.EnableAutorun = this.autorunCheckBox.Checked;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.Apply();
 		}
 		
 		/// <summary>
@@ -394,19 +371,19 @@ namespace GamePlayTimeTracker.Controls
 			// value is the counterpart in enableWindowsKeyButton_Click. Per label34, either change
 			// needs an operating system restart.
 			Byte[] scancode = new Byte[] {0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x03, 0x00, 0x00, 0x00, 0x00, 0x00, 0x5B, 0xE0, 0x00, 0x00, 0x5C, 0xE0, 0x00, 0x00, 0x00, 0x00};
-			if (HiddenForm.Instance.Detector.Support64Wrapper.SetRegistryKeyValue(true, @"SYSTEM\CurrentControlSet\Control\Keyboard Layout", "Scancode Map", scancode, RegistryValueKind.Binary) == true)
+			if (ApplicationCore.Instance.GameDetector.SetRegistryKeyValue(Environment.Is64BitOperatingSystem, true, @"SYSTEM\CurrentControlSet\Control\Keyboard Layout", "Scancode Map", scancode, RegistryValueKind.Binary) == true)
 			{
 				// The parent form is disabled only while the result message is open, and both
 				// branches re-enable it.
-				Support.FXClass.FormDisable(this.ParentForm);
-				MessageBox.Show(HiddenForm.GetLocalizedString("{InfoMessage_OperationSuccess}"), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-				Support.FXClass.FormEnable(this.ParentForm);
+				FXClass.FormDisable(this.ParentForm);
+				SupportMessages.ShowInformationMessage(this.ParentForm, ApplicationCore.Instance.Localization.LocalizeString("{InfoMessage_OperationSuccess}"));
+				FXClass.FormEnable(this.ParentForm);
 			}
 			else
 			{
-				Support.FXClass.FormDisable(this.ParentForm);
-				MessageBox.Show(HiddenForm.GetLocalizedString("{InfoMessage_OperationError}"), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-				Support.FXClass.FormEnable(this.ParentForm);
+				FXClass.FormDisable(this.ParentForm);
+				SupportMessages.ShowErrorMessage(this.ParentForm, ApplicationCore.Instance.Localization.LocalizeString("{InfoMessage_OperationError}"));
+				FXClass.FormEnable(this.ParentForm);
 			}
 		}
 
@@ -417,29 +394,18 @@ namespace GamePlayTimeTracker.Controls
 		{
 			// Succeeds or fails as reported by the wrapper. The message pattern matches the
 			// Disable button.
-			if (HiddenForm.Instance.Detector.Support64Wrapper.DeleteRegistryKeyValue(true, @"SYSTEM\CurrentControlSet\Control\Keyboard Layout", "Scancode Map") == true)
+			if (ApplicationCore.Instance.GameDetector.DeleteRegistryKeyValue(Environment.Is64BitOperatingSystem, true, @"SYSTEM\CurrentControlSet\Control\Keyboard Layout", "Scancode Map") == true)
 			{
-				Support.FXClass.FormDisable(this.ParentForm);
-				MessageBox.Show(HiddenForm.GetLocalizedString("{InfoMessage_OperationSuccess}"), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-				Support.FXClass.FormEnable(this.ParentForm);
+				FXClass.FormDisable(this.ParentForm);
+				SupportMessages.ShowInformationMessage(this.ParentForm, ApplicationCore.Instance.Localization.LocalizeString("{InfoMessage_OperationSuccess}"));
+				FXClass.FormEnable(this.ParentForm);
 			}
 			else
 			{
-				Support.FXClass.FormDisable(this.ParentForm);
-				MessageBox.Show(HiddenForm.GetLocalizedString("{InfoMessage_OperationError}"), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-				Support.FXClass.FormEnable(this.ParentForm);
+				FXClass.FormDisable(this.ParentForm);
+				SupportMessages.ShowErrorMessage(this.ParentForm, ApplicationCore.Instance.Localization.LocalizeString("{InfoMessage_OperationError}"));
+				FXClass.FormEnable(this.ParentForm);
 			}
-		}
-
-		/// <summary>
-		/// This event is raised when user changes value of fixNvidiaLgCheckBox
-		/// </summary>
-		private void fixNvidiaLgCheckBox_Click(object sender, System.EventArgs e)
-		{
-			// Wired to Click like the balloon checkbox, so Load sets the box without calling
-			// Apply(). Only a user click applies the fix setting.
-			HiddenForm.Instance.Configuration.FixNvidiaLg3D = this.fixNvidiaLgCheckBox.Checked;
-			HiddenForm.Instance.Configuration.Apply();
 		}
 
 		/// <summary>
@@ -447,23 +413,10 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void newVersionCheckTimeoutComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// Indices follow the designer items Never, every day, every week, every month. For
-			// example, index 2 stores 7 days. Index 0 and -1 both store a zero TimeSpan.
-			switch (this.newVersionCheckTimeoutComboBox.SelectedIndex)
-			{
-				case 1:
-					HiddenForm.Instance.Configuration.NewVersionCheckTimeout = new TimeSpan(1, 0, 0, 0);
-					break;
-				case 2:
-					HiddenForm.Instance.Configuration.NewVersionCheckTimeout = new TimeSpan(7, 0, 0, 0);
-					break;
-				case 3:
-					HiddenForm.Instance.Configuration.NewVersionCheckTimeout = new TimeSpan(30, 0, 0, 0);
-					break;
-				default:
-					HiddenForm.Instance.Configuration.NewVersionCheckTimeout = new TimeSpan();
-					break;
-			}
+			// The items are the NumberItem entries of NewVersionCheckTimeoutItems (0, 1, 7 and 30
+			// days). For example, "every week" stores 7 days. No selection stores a zero TimeSpan.
+			var timeoutItem = this.newVersionCheckTimeoutComboBox.SelectedItem as NumberItem;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.NewVersionCheckTimeoutInDays = (timeoutItem != null) ? timeoutItem.Value : 0;
 		}
 		
 		/// <summary>
@@ -471,7 +424,7 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void requireRenderLibraryReferenceCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
-			HiddenForm.Instance.Configuration.RequireRenderLibraryReference = this.requireRenderLibraryReferenceCheckBox.Checked;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.RequireRenderLibraryReference = this.requireRenderLibraryReferenceCheckBox.Checked;
 		}
 		
 		/// <summary>
@@ -479,7 +432,7 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void requireExclusiveFullscreenModeCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
-			HiddenForm.Instance.Configuration.RequireExclusiveFullscreenMode = this.requireExclusiveFullscreenModeCheckBox.Checked;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.DetectExclusiveFullscreenMode = this.requireExclusiveFullscreenModeCheckBox.Checked;
 		}
 
 		/// <summary>
@@ -487,7 +440,7 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void detectUserActivityCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
-			HiddenForm.Instance.Configuration.DetectUserActivity = this.detectUserActivityCheckBox.Checked;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.DetectUserActivity = this.detectUserActivityCheckBox.Checked;
 		}
 
 		/// <summary>
@@ -495,14 +448,9 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void userInactivityTimeoutNumericUpDown_ValueChanged(object sender, System.EventArgs e)
 		{
-			// The range is 1 to 60 minutes. The new timeout is also pushed to DirectXInterface
-			// when one exists; otherwise it is only stored.
-			HiddenForm.Instance.Configuration.UserInactivityTimeout = new TimeSpan(0, Convert.ToInt32(this.userInactivityTimeoutNumericUpDown.Value), 0);
-
-			if (HiddenForm.Instance.Detector.DirectXInterface != null)
-			{
-				HiddenForm.Instance.Detector.DirectXInterface.SetUserInactivityTimeout(HiddenForm.Instance.Configuration.UserInactivityTimeout);
-			}
+			// The range is 1 to 60 minutes. The setter also passes the new timeout to the game
+			// detector.
+			ApplicationCore.Instance.Entities.ConfigurationSettings.UserInactivityTimeout = new TimeSpan(0, Convert.ToInt32(this.userInactivityTimeoutNumericUpDown.Value), 0);
 		}
 
 		/// <summary>
@@ -510,43 +458,9 @@ namespace GamePlayTimeTracker.Controls
 		/// </summary>
 		private void collectControllerUsageStatsCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
-			HiddenForm.Instance.Configuration.CollectControllerUsageStats = this.collectControllerUsageStatsCheckBox.Checked;
+			ApplicationCore.Instance.Entities.ConfigurationSettings.CollectControllerUsageStats = this.collectControllerUsageStatsCheckBox.Checked;
 		}
 		
-		/// <summary>
-		/// This event is raised when user changes value of directInputWrapperComboBox
-		/// </summary>
-		private void directInputWrapperComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
-		{
-			// The index is cast straight to the enum. Load adds the members in Enum.GetValues
-			// order, so index and value agree only while MyDirectInputWrapper is numbered 0, 1, 2…
-			// without gaps. If the enum is renumbered, this must map by SelectedItem instead.
-			HiddenForm.Instance.Configuration.DirectInputWrapper = (MyDirectInputWrapper)this.directInputWrapperComboBox.SelectedIndex;
-		}
-		
-		/// <summary>
-		/// This event is raised when user changes value of gameControllerHotplugDetectionIntervalComboBox
-		/// </summary>
-		private void gameControllerHotplugDetectionIntervalComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
-		{
-			// Values are seconds, per label48. Index 0 ("Never") and -1 store 0.
-			switch (this.gameControllerHotplugDetectionIntervalComboBox.SelectedIndex)
-			{
-				case 1:
-					HiddenForm.Instance.Configuration.GameControllerHotPlugDetectionInterval = 5;
-					break;
-				case 2:
-					HiddenForm.Instance.Configuration.GameControllerHotPlugDetectionInterval = 15;
-					break;
-				case 3:
-					HiddenForm.Instance.Configuration.GameControllerHotPlugDetectionInterval = 60;
-					break;
-				default:
-					HiddenForm.Instance.Configuration.GameControllerHotPlugDetectionInterval = 0;
-					break;
-			}
-		}
-
 		/// <summary>
 		/// This event is raised when user control is loaded for the first time
 		/// </summary>
@@ -556,128 +470,84 @@ namespace GamePlayTimeTracker.Controls
 			// whenever the new value differs from the designer default. That writes the value back
 			// to Configuration, and for the launcher icon and autorun it also calls Apply(). Those
 			// two checkboxes and the balloon checkbox have a designer default of Checked. When
-			// Configuration is null, nothing is filled in and interfaceCulturesList stays null.
-			if (HiddenForm.Instance.Configuration == null)
+			// Configuration is null, nothing is filled in.
+			if (ApplicationCore.Instance.Entities?.ConfigurationSettings == null)
 			{
 				// No user settings are loaded
 			}
 			else
 			{
-				// Iterate through list of available interface cultures
-				this.interfaceCulturesList = new List<CultureInfo>();
-				foreach (string cultureName in HiddenForm.Instance.Localization.Dictionary.Cultures)
+				// Fill the lists of interface cultures, window locations and version check
+				// intervals with names in the current culture
+				ApplicationCore.Instance.Entities.ConfigurationSettings.ApplyCulture();
+
+				// Combo index N points at InterfaceCultureItems[N], which the
+				// SelectedIndexChanged handler relies on.
+				foreach (CultureItem cultureItem in ApplicationCore.Instance.Entities.ConfigurationSettings.InterfaceCultureItems)
 				{
-					// A neutral name such as "en" is expanded below into every specific culture
-					// with that two-letter language name. A specific name is listed as it is.
-					CultureInfo culture = new CultureInfo(cultureName);
-					if (culture.IsNeutralCulture)
-					{
-						foreach (CultureInfo specificCulture in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
-						{
-							// This is an exact, case-sensitive match against
-							// TwoLetterISOLanguageName. A neutral name spelled in other letter
-							// case adds no entries.
-							if (specificCulture.TwoLetterISOLanguageName == cultureName)
-							{
-								// Contains uses CultureInfo equality, so a culture reached both
-								// through its neutral name and through its own specific name is
-								// listed once.
-								if (this.interfaceCulturesList.Contains(specificCulture) == false)
-								{
-									// The combo item and the list entry are added together. This
-									// keeps combo index N pointing at interfaceCulturesList[N],
-									// which the SelectedIndexChanged handler relies on.
-									this.languageComboBox.Items.Add(specificCulture.NativeName);
-									this.interfaceCulturesList.Add(specificCulture);
-								}
-							}
-						}
-					}
-					else
-					{
-						if (this.interfaceCulturesList.Contains(culture) == false)
-						{
-							this.languageComboBox.Items.Add(culture.NativeName);
-							this.interfaceCulturesList.Add(culture);
-						}
-					}
+					this.languageComboBox.Items.Add(cultureItem.Name);
 				}
 
 				// Redisplay list of user profiles
 				this.ShowUserProfilesList();
 				
 				// Display current interface culture
-				this.languageComboBox.SelectedIndex = this.languageComboBox.Items.IndexOf(HiddenForm.Instance.Configuration.InterfaceCulture.NativeName);
+				this.languageComboBox.SelectedIndex = ApplicationCore.Instance.Entities.ConfigurationSettings.InterfaceCultureItems.ToList().FindIndex(c => c.Value.Equals(ApplicationCore.Instance.Entities.ConfigurationSettings.InterfaceCulture));
 				
 				// Display current value of displayBalloonTooltipsCheckBox
-				this.displayBalloonTooltipsCheckBox.Checked = HiddenForm.Instance.Configuration.DisplayBalloonTooltips;
+				this.displayBalloonTooltipsCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.DisplayBalloonTooltips;
 				
 				// Display current value of displayGameLauncherCheckBox
-				this.displayGameLauncherCheckBox.Checked = HiddenForm.Instance.Configuration.DisplayGameLauncherIcon;
+				this.displayGameLauncherCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.DisplayGameLauncherIcon;
 				
 				// Display current value of displayTimeInHoursCheckBox
-				this.displayTimeInHoursCheckBox.Checked = HiddenForm.Instance.Configuration.DisplayTimeInHours;
+				this.displayTimeInHoursCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.DisplayTimeInHours;
 				
 				// Display current value of displayStartupTipsCheckBox
-				this.displayStartupTipsCheckBox.Checked = HiddenForm.Instance.Configuration.DisplayStartupTips;
+				this.displayStartupTipsCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.DisplayStartupTips;
 				
 				// Display current value of voiceMessagesCheckBox
-				this.voiceMessagesCheckBox.Checked = HiddenForm.Instance.Configuration.UseVoiceMessages;
+				this.voiceMessagesCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.UseVoiceMessages;
 				
-				// Item format event is used to localize displayed item entries
-				this.overlayWindowLocationComboBox.FormattingEnabled = true;
-				// Format is subscribed here, not in the designer. Load runs once per control, so
-				// the handler is attached once.
-				this.overlayWindowLocationComboBox.Format += new ListControlConvertEventHandler(this.overlayWindowLocationComboBox_Format);
+				// Items show their localized Name
+				this.overlayWindowLocationComboBox.DisplayMember = "Name";
 				
 				// Redisplay list of available window locations
-				foreach (MyWindowLocation windowLocation in Enum.GetValues(typeof(MyWindowLocation)))
+				foreach (WindowLocationItem windowLocationItem in ApplicationCore.Instance.Entities.ConfigurationSettings.WindowLocationItems)
 				{
-					this.overlayWindowLocationComboBox.Items.Add(windowLocation);
+					this.overlayWindowLocationComboBox.Items.Add(windowLocationItem);
 				}
 				
 				// Display current value of overlayWindowLocationComboBox
-				this.overlayWindowLocationComboBox.SelectedItem = HiddenForm.Instance.Configuration.OverlayWindowLocation;
+				this.overlayWindowLocationComboBox.SelectedItem = ApplicationCore.Instance.Entities.ConfigurationSettings.WindowLocationItems.FirstOrDefault(w => w.Value == ApplicationCore.Instance.Entities.ConfigurationSettings.OverlayWindowLocation);
 
 				// Display current value of the newVersionCheckTimeoutComboBox
-				switch (HiddenForm.Instance.Configuration.NewVersionCheckTimeout.Days)
+				this.newVersionCheckTimeoutComboBox.DisplayMember = "Name";
+				this.newVersionCheckTimeoutComboBox.Items.Clear();
+				foreach (NumberItem numberItem in ApplicationCore.Instance.Entities.ConfigurationSettings.NewVersionCheckTimeoutItems)
 				{
-					// This maps back to the indices used by
-					// newVersionCheckTimeoutComboBox_SelectedIndexChanged, and the two switches
-					// must stay in step. Only whole Days are compared: 1 day 12 hours gives Days =
-					// 1, shows "every day", and the handler then stores exactly 1 day. Any other
-					// value falls to index 0. Because the initial index is -1, that raises the
-					// handler, which stores a zero TimeSpan.
-					case 1:
-						this.newVersionCheckTimeoutComboBox.SelectedIndex = 1;
-						break;
-					case 7:
-						this.newVersionCheckTimeoutComboBox.SelectedIndex = 2;
-						break;
-					case 30:
-						this.newVersionCheckTimeoutComboBox.SelectedIndex = 3;
-						break;
-					default:
-						this.newVersionCheckTimeoutComboBox.SelectedIndex = 0;
-						break;
+					this.newVersionCheckTimeoutComboBox.Items.Add(numberItem);
 				}
+
+				// Only whole days are compared: 1 day 12 hours shows "every day", and the handler
+				// then stores exactly 1 day. Any other value falls to the first item ("never").
+				// Because the initial index is -1, that raises the handler, which stores a zero
+				// TimeSpan.
+				this.newVersionCheckTimeoutComboBox.SelectedIndex = System.Math.Max(0, ApplicationCore.Instance.Entities.ConfigurationSettings.NewVersionCheckTimeoutItems.ToList().FindIndex(n => n.Value == ApplicationCore.Instance.Entities.ConfigurationSettings.NewVersionCheckTimeout.Days));
 				
 				// Display current value of lastVersionCheckTimeLabel
-				if (HiddenForm.Instance.Configuration.LastVersionCheckTime != DateTime.MinValue) 
+				if (ApplicationCore.Instance.Entities.ConfigurationSettings.LastVersionCheckTime != DateTimeOffset.MinValue) 
 				{
-					// DateTime.MinValue marks "never checked". The label then keeps its designer
-					// text.
-					this.lastVersionCheckTimeLabel.Text = MyApplications.DateTimeToString(HiddenForm.Instance.Configuration.LastVersionCheckTime);
+					// DateTimeOffset.MinValue marks "never checked". The label then keeps its
+					// designer text.
+					this.lastVersionCheckTimeLabel.Text = Helper.DateTimeToString(ApplicationCore.Instance.Entities.ConfigurationSettings.LastVersionCheckTime.LocalDateTime);
 				}
 				
 				// Display current value of autorunCheckBox
-				this.autorunCheckBox.Checked = HiddenForm.Instance.Configuration.EnableAutorun;
+				this.autorunCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.EnableAutorun;
 				
-				// Display current value of fixNvidiaLgCheckBox
-				this.fixNvidiaLgCheckBox.Checked = HiddenForm.Instance.Configuration.FixNvidiaLg3D;
-
 				// Display current value of enableAutosaveCheckBox
-				this.enableAutosaveCheckBox.Checked = HiddenForm.Instance.Configuration.EnableAutosave;
+				this.enableAutosaveCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.EnableAutosave;
 
 				// Display current value of autosaveIntervalNumericUpDown
 				try
@@ -685,88 +555,55 @@ namespace GamePlayTimeTracker.Controls
 					// Value throws outside 1..360. The empty catch then keeps the designer default
 					// of 60 on screen without raising ValueChanged, so Configuration keeps its
 					// stored value, e.g. 0 minutes.
-					this.autosaveIntervalNumericUpDown.Value = Convert.ToDecimal(HiddenForm.Instance.Configuration.AutosaveInterval.TotalMinutes);
+					this.autosaveIntervalNumericUpDown.Value = Convert.ToDecimal(ApplicationCore.Instance.Entities.ConfigurationSettings.AutosaveInterval.TotalMinutes);
 				}
 				catch
 				{
 				}
 
 				// Display current value of lastAutosaveTimeLabel
-				if (HiddenForm.Instance.Configuration.LastAutosaveTime != DateTime.MinValue) 
+				if (ApplicationCore.Instance.Entities.ConfigurationSettings.LastAutosaveTime != DateTime.MinValue) 
 				{
 					// As above, DateTime.MinValue leaves the designer text "Never".
-					this.lastAutosaveTimeLabel.Text = MyApplications.DateTimeToString(HiddenForm.Instance.Configuration.LastAutosaveTime);
+					this.lastAutosaveTimeLabel.Text = Helper.DateTimeToString(ApplicationCore.Instance.Entities.ConfigurationSettings.LastAutosaveTime);
 				}
 
 				// Display current value of requireRenderLibraryReferenceCheckBox
-				this.requireRenderLibraryReferenceCheckBox.Checked = HiddenForm.Instance.Configuration.RequireRenderLibraryReference;
+				this.requireRenderLibraryReferenceCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.RequireRenderLibraryReference;
 				
 				// Display current value of requireExclusiveFullscreenModeCheckBox
-				this.requireExclusiveFullscreenModeCheckBox.Checked = HiddenForm.Instance.Configuration.RequireExclusiveFullscreenMode;
+				this.requireExclusiveFullscreenModeCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.DetectExclusiveFullscreenMode;
 				
 				// Display primary video adapter
-				if ((HiddenForm.Instance.Detector != null) && (HiddenForm.Instance.Detector.DirectXInterface != null))
+				if (ApplicationCore.Instance.GameDetector != null)
 				{
-					// The adapter name is shown only when both Detector and DirectXInterface
-					// exist; otherwise the box stays empty.
-					this.primaryVideoAdapterTextBox.Text = HiddenForm.Instance.Detector.DirectXInterface.GetPrimaryVideoAdapterName();
+					// The adapter name is shown only when the detector exists; otherwise the box
+					// stays empty.
+					this.primaryVideoAdapterTextBox.Text = ApplicationCore.Instance.GameDetector.GetPrimaryVideoAdapterName();
 				}
 				
 				// Display current value of detectUserActivityCheckBox
-				this.detectUserActivityCheckBox.Checked = HiddenForm.Instance.Configuration.DetectUserActivity;
+				this.detectUserActivityCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.DetectUserActivity;
 
 				// Display current value of userInactivityTimeoutNumericUpDown
 				try
 				{
 					// Same pattern with the range 1..60 and a designer default of 1. An
 					// out-of-range stored timeout is kept in Configuration but not shown.
-					this.userInactivityTimeoutNumericUpDown.Value = Convert.ToDecimal(HiddenForm.Instance.Configuration.UserInactivityTimeout.TotalMinutes);
+					this.userInactivityTimeoutNumericUpDown.Value = Convert.ToDecimal(ApplicationCore.Instance.Entities.ConfigurationSettings.UserInactivityTimeout.TotalMinutes);
 				}
 				catch
 				{
 				}
 
 				// Display current value of collectControllerUsageStatsCheckBox
-				this.collectControllerUsageStatsCheckBox.Checked = HiddenForm.Instance.Configuration.CollectControllerUsageStats;
-
-				// Item format event is used to localize displayed item entries
-				this.directInputWrapperComboBox.FormattingEnabled = true;
-				this.directInputWrapperComboBox.Format += new ListControlConvertEventHandler(this.directInputWrapperComboBox_Format);
-				
-				// Redisplay list of available DirectX wrapper libraries
-				foreach (MyDirectInputWrapper directInputWrapper in Enum.GetValues(typeof(MyDirectInputWrapper)))
-				{
-					this.directInputWrapperComboBox.Items.Add(directInputWrapper);
-				}
-				
-				// Display current value of directInputWrapperComboBox
-				this.directInputWrapperComboBox.SelectedItem = HiddenForm.Instance.Configuration.DirectInputWrapper;
-
-				// Display current value of the gameControllerHotplugDetectionIntervalComboBox
-				switch (HiddenForm.Instance.Configuration.GameControllerHotPlugDetectionInterval)
-				{
-					// The same applies here: 5, 15 and 60 seconds map to indices 1 to 3. Any other
-					// stored interval selects index 0, and the handler then overwrites the setting
-					// with 0.
-					case 5:
-						this.gameControllerHotplugDetectionIntervalComboBox.SelectedIndex = 1;
-						break;
-					case 15:
-						this.gameControllerHotplugDetectionIntervalComboBox.SelectedIndex = 2;
-						break;
-					case 60:
-						this.gameControllerHotplugDetectionIntervalComboBox.SelectedIndex = 3;
-						break;
-					default:
-						this.gameControllerHotplugDetectionIntervalComboBox.SelectedIndex = 0;
-						break;
-				}
+				this.collectControllerUsageStatsCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.CollectControllerUsageStats;
 
 				// Display user data location
-				this.userDataLocationTextBox.Text = Program.UserProfilesPath;
+				this.userDataLocationTextBox.Text = ApplicationCore.Instance.UserProfilesPath;
 				
 				// Display current value of displayStartupTipsCheckBox
-				this.displayStartupTipsCheckBox.Checked = HiddenForm.Instance.Configuration.DisplayStartupTips;
+				this.displayStartupTipsCheckBox.Checked = ApplicationCore.Instance.Entities.ConfigurationSettings.DisplayStartupTips;
 			}
 		}
 
@@ -777,10 +614,6 @@ namespace GamePlayTimeTracker.Controls
 		private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.GroupBox userActivityGroupBox;
 		private System.Windows.Forms.Panel panel8;
-		private System.Windows.Forms.ComboBox gameControllerHotplugDetectionIntervalComboBox;
-		private System.Windows.Forms.Label label48;
-		private System.Windows.Forms.ComboBox directInputWrapperComboBox;
-		private System.Windows.Forms.Label label47;
 		private System.Windows.Forms.CheckBox collectControllerUsageStatsCheckBox;
 		private System.Windows.Forms.Label label11;
 		private System.Windows.Forms.NumericUpDown userInactivityTimeoutNumericUpDown;
@@ -793,8 +626,6 @@ namespace GamePlayTimeTracker.Controls
 		private System.Windows.Forms.CheckBox requireExclusiveFullscreenModeCheckBox;
 		private System.Windows.Forms.CheckBox requireRenderLibraryReferenceCheckBox;
 		private System.Windows.Forms.GroupBox operatingSystemGroupBox;
-		private System.Windows.Forms.GroupBox groupBox1;
-		private System.Windows.Forms.CheckBox fixNvidiaLgCheckBox;
 		private System.Windows.Forms.Panel panel7;
 		private System.Windows.Forms.GroupBox groupBox11;
 		private System.Windows.Forms.Label label30;
@@ -870,10 +701,6 @@ namespace GamePlayTimeTracker.Controls
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.userActivityGroupBox = new System.Windows.Forms.GroupBox();
 			this.panel8 = new System.Windows.Forms.Panel();
-			this.gameControllerHotplugDetectionIntervalComboBox = new System.Windows.Forms.ComboBox();
-			this.label48 = new System.Windows.Forms.Label();
-			this.directInputWrapperComboBox = new System.Windows.Forms.ComboBox();
-			this.label47 = new System.Windows.Forms.Label();
 			this.collectControllerUsageStatsCheckBox = new System.Windows.Forms.CheckBox();
 			this.gamingDevicesListBox = new System.Windows.Forms.ListBox();
 			this.label11 = new System.Windows.Forms.Label();
@@ -887,8 +714,6 @@ namespace GamePlayTimeTracker.Controls
 			this.requireExclusiveFullscreenModeCheckBox = new System.Windows.Forms.CheckBox();
 			this.requireRenderLibraryReferenceCheckBox = new System.Windows.Forms.CheckBox();
 			this.operatingSystemGroupBox = new System.Windows.Forms.GroupBox();
-			this.groupBox1 = new System.Windows.Forms.GroupBox();
-			this.fixNvidiaLgCheckBox = new System.Windows.Forms.CheckBox();
 			this.panel7 = new System.Windows.Forms.Panel();
 			this.groupBox11 = new System.Windows.Forms.GroupBox();
 			this.label30 = new System.Windows.Forms.Label();
@@ -936,7 +761,6 @@ namespace GamePlayTimeTracker.Controls
 			((System.ComponentModel.ISupportInitialize)(this.userInactivityTimeoutNumericUpDown)).BeginInit();
 			this.gameDetectionGroupBox.SuspendLayout();
 			this.operatingSystemGroupBox.SuspendLayout();
-			this.groupBox1.SuspendLayout();
 			this.groupBox11.SuspendLayout();
 			this.groupBox10.SuspendLayout();
 			this.autosaveGroupBox.SuspendLayout();
@@ -967,10 +791,6 @@ namespace GamePlayTimeTracker.Controls
 			// userActivityGroupBox
 			// 
 			this.userActivityGroupBox.Controls.Add(this.panel8);
-			this.userActivityGroupBox.Controls.Add(this.gameControllerHotplugDetectionIntervalComboBox);
-			this.userActivityGroupBox.Controls.Add(this.label48);
-			this.userActivityGroupBox.Controls.Add(this.directInputWrapperComboBox);
-			this.userActivityGroupBox.Controls.Add(this.label47);
 			this.userActivityGroupBox.Controls.Add(this.collectControllerUsageStatsCheckBox);
 			this.userActivityGroupBox.Controls.Add(this.gamingDevicesListBox);
 			this.userActivityGroupBox.Controls.Add(this.label11);
@@ -981,7 +801,7 @@ namespace GamePlayTimeTracker.Controls
 			this.userActivityGroupBox.ForeColor = System.Drawing.Color.SteelBlue;
 			this.userActivityGroupBox.Location = new System.Drawing.Point(0, 1085);
 			this.userActivityGroupBox.Name = "userActivityGroupBox";
-			this.userActivityGroupBox.Size = new System.Drawing.Size(775, 340);
+			this.userActivityGroupBox.Size = new System.Drawing.Size(775, 250);
 			this.userActivityGroupBox.TabIndex = 11;
 			this.userActivityGroupBox.TabStop = false;
 			this.userActivityGroupBox.Text = "User activity detection";
@@ -994,51 +814,6 @@ namespace GamePlayTimeTracker.Controls
 			this.panel8.Name = "panel8";
 			this.panel8.Size = new System.Drawing.Size(763, 15);
 			this.panel8.TabIndex = 11;
-			// 
-			// gameControllerHotplugDetectionIntervalComboBox
-			// 
-			this.gameControllerHotplugDetectionIntervalComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			this.gameControllerHotplugDetectionIntervalComboBox.FormattingEnabled = true;
-			this.gameControllerHotplugDetectionIntervalComboBox.Items.AddRange(new object[] {
-			"Never",
-			"5",
-			"15",
-			"60"});
-			this.gameControllerHotplugDetectionIntervalComboBox.Location = new System.Drawing.Point(6, 287);
-			this.gameControllerHotplugDetectionIntervalComboBox.Name = "gameControllerHotplugDetectionIntervalComboBox";
-			this.gameControllerHotplugDetectionIntervalComboBox.Size = new System.Drawing.Size(100, 24);
-			this.gameControllerHotplugDetectionIntervalComboBox.TabIndex = 10;
-			this.gameControllerHotplugDetectionIntervalComboBox.SelectedIndexChanged += new System.EventHandler(this.gameControllerHotplugDetectionIntervalComboBox_SelectedIndexChanged);
-			// 
-			// label48
-			// 
-			this.label48.AutoSize = true;
-			this.label48.ForeColor = System.Drawing.Color.Black;
-			this.label48.Location = new System.Drawing.Point(3, 268);
-			this.label48.Name = "label48";
-			this.label48.Size = new System.Drawing.Size(374, 16);
-			this.label48.TabIndex = 9;
-			this.label48.Text = "Game controller hotplug detection interval (in seconds)";
-			// 
-			// directInputWrapperComboBox
-			// 
-			this.directInputWrapperComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			this.directInputWrapperComboBox.FormattingEnabled = true;
-			this.directInputWrapperComboBox.Location = new System.Drawing.Point(6, 241);
-			this.directInputWrapperComboBox.Name = "directInputWrapperComboBox";
-			this.directInputWrapperComboBox.Size = new System.Drawing.Size(400, 24);
-			this.directInputWrapperComboBox.TabIndex = 8;
-			this.directInputWrapperComboBox.SelectedIndexChanged += new System.EventHandler(this.directInputWrapperComboBox_SelectedIndexChanged);
-			// 
-			// label47
-			// 
-			this.label47.AutoSize = true;
-			this.label47.ForeColor = System.Drawing.Color.Black;
-			this.label47.Location = new System.Drawing.Point(3, 222);
-			this.label47.Name = "label47";
-			this.label47.Size = new System.Drawing.Size(159, 16);
-			this.label47.TabIndex = 7;
-			this.label47.Text = "DirectX wrapper library";
 			// 
 			// collectControllerUsageStatsCheckBox
 			// 
@@ -1193,7 +968,6 @@ namespace GamePlayTimeTracker.Controls
 			// 
 			// operatingSystemGroupBox
 			// 
-			this.operatingSystemGroupBox.Controls.Add(this.groupBox1);
 			this.operatingSystemGroupBox.Controls.Add(this.panel7);
 			this.operatingSystemGroupBox.Controls.Add(this.groupBox11);
 			this.operatingSystemGroupBox.Controls.Add(this.groupBox10);
@@ -1206,33 +980,6 @@ namespace GamePlayTimeTracker.Controls
 			this.operatingSystemGroupBox.TabIndex = 7;
 			this.operatingSystemGroupBox.TabStop = false;
 			this.operatingSystemGroupBox.Text = "Operating system";
-			// 
-			// groupBox1
-			// 
-			this.groupBox1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-			this.groupBox1.Controls.Add(this.fixNvidiaLgCheckBox);
-			this.groupBox1.ForeColor = System.Drawing.Color.SteelBlue;
-			this.groupBox1.Location = new System.Drawing.Point(6, 109);
-			this.groupBox1.Name = "groupBox1";
-			this.groupBox1.Size = new System.Drawing.Size(763, 50);
-			this.groupBox1.TabIndex = 19;
-			this.groupBox1.TabStop = false;
-			this.groupBox1.Text = "NVIDIA + LG 3D TV (swap eyes / no need to turn glasses upside down)";
-			// 
-			// fixNvidiaLgCheckBox
-			// 
-			this.fixNvidiaLgCheckBox.AutoSize = true;
-			this.fixNvidiaLgCheckBox.Checked = true;
-			this.fixNvidiaLgCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
-			this.fixNvidiaLgCheckBox.ForeColor = System.Drawing.Color.Black;
-			this.fixNvidiaLgCheckBox.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-			this.fixNvidiaLgCheckBox.Location = new System.Drawing.Point(9, 22);
-			this.fixNvidiaLgCheckBox.Name = "fixNvidiaLgCheckBox";
-			this.fixNvidiaLgCheckBox.Size = new System.Drawing.Size(175, 20);
-			this.fixNvidiaLgCheckBox.TabIndex = 8;
-			this.fixNvidiaLgCheckBox.Text = "Apply fix for 3D games";
-			this.fixNvidiaLgCheckBox.UseVisualStyleBackColor = true;
-			this.fixNvidiaLgCheckBox.Click += new System.EventHandler(this.fixNvidiaLgCheckBox_Click);
 			// 
 			// panel7
 			// 
@@ -1768,8 +1515,6 @@ namespace GamePlayTimeTracker.Controls
 			this.gameDetectionGroupBox.PerformLayout();
 			this.operatingSystemGroupBox.ResumeLayout(false);
 			this.operatingSystemGroupBox.PerformLayout();
-			this.groupBox1.ResumeLayout(false);
-			this.groupBox1.PerformLayout();
 			this.groupBox11.ResumeLayout(false);
 			this.groupBox11.PerformLayout();
 			this.groupBox10.ResumeLayout(false);
