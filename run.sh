@@ -5,8 +5,12 @@ set -eu
 cd "$(dirname "$0")"
 root=$(pwd)
 export MONO_IOMAP=all
+# The Windows folder the tracker leaves out of game detection; Linux has none.
+export WINDIR="${WINDIR:-/windows}"
 # Native stand-ins of the Windows DLLs (stubs/native) are found through LD_LIBRARY_PATH.
 export LD_LIBRARY_PATH="$root/out/native${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
+# Mono's configuration, with kernel32.dll and gdi32.dll sent to those stand-ins (made by their Makefile).
+export MONO_CONFIG="$root/out/native/mono-config"
 
 build() {
   if [ -f stubs/native/Makefile ]; then make -s -C stubs/native OUT="$root/out/native"; fi

@@ -1,8 +1,11 @@
+extern alias Tracker;
+
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
+using Microsoft.Win32;
 using RemotingInterface;
 using Xunit;
 
@@ -23,7 +26,9 @@ namespace GameplayTimeTracker.Tests
             {
                 try
                 {
-                    Assert.Equal("ready", helper.StandardOutput.ReadLine());
+                    // The port is one per machine: where another helper serves it already, this
+                    // one ends without "ready" and that one answers.
+                    helper.StandardOutput.ReadLine();
                     if (ChannelServices.GetChannel("Support64Tests client") == null)
                     {
                         ChannelServices.RegisterChannel(new IpcClientChannel(new System.Collections.Hashtable { { "name", "Support64Tests client" } }, null), false);
@@ -51,9 +56,37 @@ namespace GameplayTimeTracker.Tests
                         sleeper.Kill();
                     }
 
-                    helper.Kill();
+                    if (!helper.HasExited)
+                    {
+                        helper.Kill();
+                    }
+
                     helper.WaitForExit();
                 }
+            }
+        }
+
+        [Fact]
+        public void WrapperRoundTripsARegistryValueThroughTheHelper()
+        {
+            const string TestKeyName = @"Software\GameplayTimeTracker.Tests";
+            string keyName = TestKeyName + @"\Support64";
+            try
+            {
+                using (var wrapper = new Tracker::Support64.Support64Wrapper())
+                {
+                    wrapper.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Support64.exe"));
+
+                    Assert.True(wrapper.SetRegistryKeyValue(true, false, keyName, "RunCount", 42, RegistryValueKind.DWord));
+                    Assert.Equal(42, wrapper.GetRegistryKeyValue(true, false, keyName, "RunCount"));
+                    Assert.True(wrapper.DeleteRegistryKeyValue(true, false, keyName, "RunCount"));
+                    Assert.Null(wrapper.GetRegistryKeyValue(true, false, keyName, "RunCount"));
+                    Assert.False(wrapper.DeleteRegistryKeyValue(true, false, keyName, "RunCount"));
+                }
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(TestKeyName, false);
             }
         }
     }

@@ -603,14 +603,13 @@ namespace GameplayTimeTracker
         /// <returns>The text box column</returns>
         private DataGridViewTextBoxColumn CreateDummyColumn()
         {
-            // This column is hidden with zero width and is bound to no property. It only fills a
-            // slot in the grid.
+            // This column is hidden and is bound to no property. It only fills a slot in the grid.
+            // (A width below MinimumWidth is refused, so it keeps the default width.)
             var dummyColumn = new DataGridViewTextBoxColumn
             {
                 DataPropertyName = string.Empty,
                 AutoSizeMode = DataGridViewAutoSizeColumnMode.None,
                 Visible = false,
-                Width = 0,
                 ReadOnly = true,
                 Resizable = DataGridViewTriState.False,
             };
@@ -703,7 +702,7 @@ namespace GameplayTimeTracker
             columns[i].DisplayIndex = -1;
             i++;
             // One column object cannot sit in the grid twice. When both settings name the same
-            // parameter, the hidden zero-width dummy column fills slot 3 instead.
+            // parameter, the hidden dummy column fills slot 3 instead.
             if (ApplicationCore.Instance.Entities.ConfigurationSettings.ApplicationListColumn2 !=
                 ApplicationCore.Instance.Entities.ConfigurationSettings.ApplicationListColumn1)
             {

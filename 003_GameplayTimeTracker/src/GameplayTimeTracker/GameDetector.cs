@@ -1698,8 +1698,10 @@ namespace GameplayTimeTracker
         private bool ApplicationUsesExclusiveFullscreenMode()
         {
             // After Initialize this is never null, because the stub is installed as a last resort.
-            // The answer then depends on the stub's TestCooperativeLevel.
-            if (this.directXInterface == null)
+            // The answer then depends on the stub's TestCooperativeLevel. While Initialize still
+            // shows its error messages (the refresh timer keeps ticking under a message box), the
+            // object may be one that failed to initialize; it is not asked then.
+            if (this.directXInterface == null || !this.directXInterface.IsInitialized())
             {
                 return false;
             }

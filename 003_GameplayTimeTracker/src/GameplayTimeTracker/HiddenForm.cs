@@ -43,7 +43,8 @@ namespace GameplayTimeTracker {
             // Images are scaled by half the desktop DPI value, so 192 DPI gives a factor of 96.
             SupportControls.ScaleImagesInControl(this, ApplicationCore.Instance.DesktopDpi / 2f);
 
-            Visible = false;
+            // Called directly: Mono's Visible setter skips SetVisibleCore when the value does not change.
+            SetVisibleCore(false);
 
             // The unknown group's name is set at runtime because it is not a stored group and has
             // no localized name of its own.

@@ -414,7 +414,7 @@ namespace GameplayTimeTracker
         {
             // Adds the straight-line length of each move, so DX 3 and DY 4 add 5. Fractions are
             // kept here and dropped only when the statistics cast to long.
-            this.mouseMovementDistance += Math.Sqrt((e.DX * e.DX) + (e.DY * e.DY));
+            this.mouseMovementDistance += System.Math.Sqrt((e.DX * e.DX) + (e.DY * e.DY));
         }
 
         private void RawInputHelper_MouseWheelRotated(object sender, RawInput.MouseWheelRotatedEventArgs e)

@@ -248,7 +248,7 @@ namespace GameplayTimeTracker
                     // For .jar files the icon is taken from the first "jre*" folder under Program
                     // Files\java. If that folder is absent, GetDirectories throws out of this
                     // method.
-                    string[] folders = Directory.GetDirectories(Path.Combine(Helper.GetPathToKnownFolder(FoldersWinApi.NativeMethods.KnownFolder.ProgramFiles.ToString()), "java"), "jre*");
+                    string[] folders = Directory.GetDirectories(Path.Combine(Helper.GetPathToKnownFolder(Support.FoldersWinApi.NativeMethods.KnownFolder.ProgramFiles.ToString()), "java"), "jre*");
                     if (folders.Length > 0)
                         Properties.ProductIconFileName = Path.Combine(folders[0], "bin", "java.exe");
                 }

@@ -111,9 +111,19 @@ namespace Support
             {
                 if (createdNew)
                 {
-                    CreateRemoteService(channelNameWithGuid);
+                    try
+                    {
+                        CreateRemoteService(channelNameWithGuid);
+                    }
+                    catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
+                    {
+                        // Where named mutexes are not shared between processes (Mono), the channel
+                        // that is already taken tells of the first instance.
+                        createdNew = false;
+                    }
                 }
-                else
+
+                if (!createdNew)
                 {
                     // Contact the first instance of the application and inform it that this instance is attempting to start.
                     SignalFirstInstance(channelNameWithGuid);

@@ -44,10 +44,10 @@ namespace Support64
                 ChannelServices.RegisterChannel(channel, false);
                 RemotingConfiguration.RegisterWellKnownServiceType(typeof(Operations), Constants.RemotingServerObjectName, WellKnownObjectMode.Singleton);
             }
-            catch (RemotingException ex)
+            catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
             {
                 // Another helper serves the port already.
-                Console.Error.WriteLine(ex.Message);
+                Console.Error.WriteLine((ex.InnerException ?? ex).Message);
                 return 2;
             }
 

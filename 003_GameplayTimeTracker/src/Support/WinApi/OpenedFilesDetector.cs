@@ -64,7 +64,7 @@ namespace Support
                 {
                     // The table can grow before the next call, so more than the size asked for is
                     // taken.
-                    length = Math.Max(length * 2, returnLength + 0x10000);
+                    length = System.Math.Max(length * 2, returnLength + 0x10000);
                     buffer = Marshal.ReAllocHGlobal(buffer, (IntPtr)length);
                 }
 
