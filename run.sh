@@ -21,8 +21,7 @@ case "${1:-test}" in
   build) build ;;
   test)
     build
-    xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
-      tests/bin/Debug/GameplayTimeTracker.Tests.dll -parallel none ;;
+    xvfb-run -a -s "-screen 0 1280x800x24 -noreset" mono tests/bin/Debug/xunit.console.exe tests/bin/Debug/GameplayTimeTracker.Tests.dll -parallel none ;;
   tracker) shift; build; exec mono out/GameplayTimeTracker.exe "$@" ;;
   migrate) shift; build; exec mono out/MigrateXmlToSqlite.exe "$@" ;;
   *) echo "usage: bash run.sh [build|test|tracker|migrate FOLDER]" >&2; exit 2 ;;

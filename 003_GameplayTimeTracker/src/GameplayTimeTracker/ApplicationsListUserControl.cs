@@ -698,8 +698,12 @@ namespace GameplayTimeTracker
             columns[i] = GetGridViewColumn(ApplicationCore.Instance.Entities.ConfigurationSettings.ApplicationListColumn1);
             // Each column object is reused and is re-added after Columns.Clear, so its display
             // index is reset to -1 before AddRange places it again by its slot in the columns
-            // array.
-            columns[i].DisplayIndex = -1;
+            // array. (Mono keeps a cleared column tied to the grid, refuses -1 for it and places
+            // it by its slot anyway.)
+            if (columns[i].DataGridView == null)
+            {
+                columns[i].DisplayIndex = -1;
+            }
             i++;
             // One column object cannot sit in the grid twice. When both settings name the same
             // parameter, the hidden dummy column fills slot 3 instead.
@@ -707,12 +711,18 @@ namespace GameplayTimeTracker
                 ApplicationCore.Instance.Entities.ConfigurationSettings.ApplicationListColumn1)
             {
                 columns[i] = GetGridViewColumn(ApplicationCore.Instance.Entities.ConfigurationSettings.ApplicationListColumn2);
-                columns[i].DisplayIndex = -1;
+                if (columns[i].DataGridView == null)
+                {
+                    columns[i].DisplayIndex = -1;
+                }
             }
             else
             {
                 columns[i] = dummyColumn;
-                columns[i].DisplayIndex = -1;
+                if (columns[i].DataGridView == null)
+                {
+                    columns[i].DisplayIndex = -1;
+                }
             }
             applicationsDataGridView.Columns.AddRange(columns);
             // The default sort is descending on the first configurable column, so the game with
@@ -1335,8 +1345,8 @@ namespace GameplayTimeTracker
         {
             var winApiApplication = new WinApiApplication();
             // A game that is not installed gets a placeholder executable path on the root of the
-            // system drive, for example "C:\not found.exe".
-            winApiApplication.ExecutableFileName = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "not found.exe");
+            // system drive (the drive of %WINDIR%), for example "C:\not found.exe".
+            winApiApplication.ExecutableFileName = Path.Combine(Path.GetPathRoot(Environment.GetEnvironmentVariable("WINDIR")), "not found.exe");
             using (var applicationForm = new ApplicationForm(winApiApplication))
             {
                 try
@@ -1344,14 +1354,15 @@ namespace GameplayTimeTracker
                     var ownerForm = this.ParentForm.FormDisable();
                     if (applicationForm.ShowDialog(ownerForm) == DialogResult.OK)
                     {
-                        // The game goes into the unknown group and the collection before time is
-                        // added by hand. It is saved after that dialog, whichever way that dialog
-                        // ends.
+                        // The game goes into the unknown group and the collection, and is stored,
+                        // before time is added by hand (that dialog saves the statistics of a
+                        // stored game). The rest is saved after that dialog, whichever way that
+                        // dialog ends.
                         winApiApplication.MoveToGroup(ApplicationCore.Instance.Entities.Groups.UnknownGroup);
                         ApplicationCore.Instance.Entities.Applications.AddApplication(winApiApplication);
+                        winApiApplication.SaveProperties();
                         ShowApplications(null);
                         AddApplicationGameplayTime(winApiApplication);
-                        winApiApplication.SaveProperties();
                         winApiApplication.SaveStatistics();
                         winApiApplication.SaveIcons();
                     }
@@ -1421,7 +1432,7 @@ namespace GameplayTimeTracker
                     if (raptrItem.Title.EndsWith(" (PC)"))
                     {
                         var winApiApplication = new WinApiApplication();
-                        winApiApplication.ExecutableFileName = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "not found.exe");
+                        winApiApplication.ExecutableFileName = Path.Combine(Path.GetPathRoot(Environment.GetEnvironmentVariable("WINDIR")), "not found.exe");
                         // The platform suffix is cut off, so "Name (PC)" becomes "Name".
                         winApiApplication.Properties.ProductName = raptrItem.Title.Substring(0, raptrItem.Title.Length - " (PC)".Length);
                         winApiApplication.Properties.Comment = "Statistics were imported from Raptr.com";

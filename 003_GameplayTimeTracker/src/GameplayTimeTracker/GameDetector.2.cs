@@ -130,7 +130,7 @@ namespace GameplayTimeTracker
         }
 
         /// <summary>
-        /// Reads AppxManifest.xml of a package folder in the schema it is written in (2015, then 2010).
+        /// Reads AppxManifest.xml of a package folder in the schema it is written in (2015 or 2010).
         /// </summary>
         /// <param name="packagePath">Package folder.</param>
         /// <returns>Manifest, or null.</returns>
@@ -148,23 +148,25 @@ namespace GameplayTimeTracker
                 return null;
             }
 
-            foreach (Type manifestType in new[] { typeof(AppxManifestSerializer2015), typeof(AppxManifestSerializer2010) })
+            try
             {
-                try
+                using (XmlReader reader = XmlReader.Create(fileName))
                 {
-                    XmlSerializer serializer = new XmlSerializer(manifestType);
-                    using (XmlReader reader = XmlReader.Create(fileName))
+                    // The schema is the one whose root namespace the manifest's root element has.
+                    reader.MoveToContent();
+                    Type manifestType = new[] { typeof(AppxManifestSerializer2015), typeof(AppxManifestSerializer2010) }
+                        .FirstOrDefault(t => ((XmlRootAttribute)Attribute.GetCustomAttribute(t, typeof(XmlRootAttribute))).Namespace == reader.NamespaceURI);
+                    if (manifestType != null)
                     {
-                        if (serializer.CanDeserialize(reader))
-                        {
-                            return (AppxManifestSerializer)serializer.Deserialize(reader);
-                        }
+                        return (AppxManifestSerializer)new XmlSerializer(manifestType).Deserialize(reader);
                     }
+
+                    VerboseLog.LogEventToFile("Unknown package manifest schema: " + reader.NamespaceURI);
                 }
-                catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-                {
-                    Log.LogExceptionToFile(ex);
-                }
+            }
+            catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
+            {
+                Log.LogExceptionToFile(ex);
             }
 
             return null;

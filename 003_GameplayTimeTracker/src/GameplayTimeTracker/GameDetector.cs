@@ -995,6 +995,7 @@ namespace GameplayTimeTracker
                         myWinApiApp.Properties.ProductDescription = emulatorName;
                         myWinApiApp.Properties.CompanyName = emulatorPlatformName;
 
+                        myWinApiApp.MoveToGroup(ApplicationCore.Instance.Entities.Groups.UnknownGroup);
                         ApplicationCore.Instance.Entities.Applications.AddApplication(myWinApiApp);
                         myWinApiApp.SaveProperties();
                     }
@@ -1375,6 +1376,13 @@ namespace GameplayTimeTracker
 
             // Comparison is case-insensitive, because the caller passes a lowercased file name.
             if (string.Compare(executableFileName, "ApplicationFrameHost.exe", true) != 0)
+            {
+                return false;
+            }
+
+            // The package queries below need the package manager, which exists only where UWP
+            // applications are supported.
+            if (!Helper.UwpApplicationsSupported)
             {
                 return false;
             }

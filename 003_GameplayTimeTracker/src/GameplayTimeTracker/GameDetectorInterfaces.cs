@@ -59,7 +59,7 @@ namespace GameplayTimeTracker
     /// <summary>
     /// Game detector as seen by the rest of the program.
     /// </summary>
-    public interface IGameDetector : IRegistryOperations, IProcessOperations, IInputDevicesWrapper
+    public interface IGameDetector : IRegistryOperations, IInputDevicesWrapper
     {
         void DoWork();
 

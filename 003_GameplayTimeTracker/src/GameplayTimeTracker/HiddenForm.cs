@@ -45,6 +45,9 @@ namespace GameplayTimeTracker {
 
             // Called directly: Mono's Visible setter skips SetVisibleCore when the value does not change.
             SetVisibleCore(false);
+            // Mono ticks the timers of a message loop only once its main form has loaded, which a
+            // form never shown does not do by itself; Windows raises no Load for it here.
+            OnCreateControl();
 
             // The unknown group's name is set at runtime because it is not a stored group and has
             // no localized name of its own.
@@ -560,7 +563,6 @@ namespace GameplayTimeTracker {
             this.CausesValidation = false;
             this.ClientSize = new System.Drawing.Size(292, 266);
             this.ControlBox = false;
-            this.Enabled = false;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.MaximizeBox = false;
             this.MinimizeBox = false;

@@ -143,7 +143,14 @@ namespace GameplayTimeTracker
             parameterColumn,
             lastSessionColumn,
             totalColumn});
+            dataGridViewCellStyle1.Alignment = DataGridViewContentAlignment.MiddleLeft;
+            dataGridViewCellStyle1.BackColor = SystemColors.Window;
+            dataGridViewCellStyle1.Font = new Font("Verdana", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
+            dataGridViewCellStyle1.ForeColor = SystemColors.ControlText;
             dataGridViewCellStyle1.Padding = new Padding(5);
+            dataGridViewCellStyle1.SelectionBackColor = SystemColors.Highlight;
+            dataGridViewCellStyle1.SelectionForeColor = SystemColors.HighlightText;
+            dataGridViewCellStyle1.WrapMode = DataGridViewTriState.False;
             sessionDataGridView.DefaultCellStyle = dataGridViewCellStyle1;
             sessionDataGridView.EditMode = DataGridViewEditMode.EditProgrammatically;
             sessionDataGridView.Location = new Point(8, 66);

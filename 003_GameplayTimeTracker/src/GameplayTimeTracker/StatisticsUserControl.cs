@@ -224,7 +224,7 @@ namespace GameplayTimeTracker
                 this.currentMonth = new DateTime(firstValueDate.Year, firstValueDate.Month, 1);
             }
             DateTime lastValueDate = ApplicationCore.Instance.Entities.Statistics.Items[ApplicationCore.Instance.Entities.Statistics.Items.Count - 1].Date;
-            if (lastValueDate > this.currentMonth.AddMonths(1))
+            if (lastValueDate >= this.currentMonth.AddMonths(1))
             {
                 this.currentMonth = new DateTime(lastValueDate.Year, lastValueDate.Month, 1);
             }
@@ -269,7 +269,7 @@ namespace GameplayTimeTracker
                 this.currentYear = new DateTime(firstValueDate.Year, 1, 1);
             }
             DateTime lastValueDate = ApplicationCore.Instance.Entities.Statistics.Items[ApplicationCore.Instance.Entities.Statistics.Items.Count - 1].Date;
-            if (lastValueDate > this.currentYear.AddYears(1))
+            if (lastValueDate >= this.currentYear.AddYears(1))
             {
                 this.currentYear = new DateTime(lastValueDate.Year, 1, 1);
             }

@@ -458,6 +458,10 @@ namespace GameplayTimeTracker
         /// </summary>
         private bool SearchInFolder(string path)
         {
+            // A folder the host does not have (Mono gives an empty path for the start menu) holds no shortcuts.
+            if (!Directory.Exists(path))
+                return false;
+
             WshShell MyWSH = new WshShell();
 
             string[] filenames = Directory.GetFiles(path, "*.lnk", SearchOption.AllDirectories);
@@ -553,6 +557,10 @@ namespace GameplayTimeTracker
             string filepath = Files.AddTrailingPathDelimiter(Path.GetDirectoryName(ExecutableFileName)).ToLower();
 
             string[] subkeys = ApplicationCore.Instance.GameDetector.GetRegistrySubkeys(registryIs64Bit, true, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall");
+            // Null when the key cannot be read (it does not exist).
+            if (subkeys == null)
+                return false;
+
             foreach (var subkey in subkeys)
             {
                 string regkey = Path.Combine(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall", subkey);

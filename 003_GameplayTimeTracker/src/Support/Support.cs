@@ -527,7 +527,9 @@ namespace Support
 				return new Bitmap(image);
 
 			Bitmap result = new Bitmap(width, height);
-			result.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+			// Mono gives a bitmap made in memory no resolution (0), which SetResolution refuses.
+			if (image.HorizontalResolution > 0 && image.VerticalResolution > 0)
+				result.SetResolution(image.HorizontalResolution, image.VerticalResolution);
 			using (Graphics g = Graphics.FromImage(result))
 			{
 				g.CompositingMode = CompositingMode.SourceCopy;

@@ -976,7 +976,7 @@ namespace GameplayTimeTracker
 			this.operatingSystemGroupBox.ForeColor = System.Drawing.Color.SteelBlue;
 			this.operatingSystemGroupBox.Location = new System.Drawing.Point(0, 655);
 			this.operatingSystemGroupBox.Name = "operatingSystemGroupBox";
-			this.operatingSystemGroupBox.Size = new System.Drawing.Size(775, 290);
+			this.operatingSystemGroupBox.Size = new System.Drawing.Size(775, 235);
 			this.operatingSystemGroupBox.TabIndex = 7;
 			this.operatingSystemGroupBox.TabStop = false;
 			this.operatingSystemGroupBox.Text = "Operating system";
@@ -985,7 +985,7 @@ namespace GameplayTimeTracker
 			// 
 			this.panel7.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.panel7.BackColor = System.Drawing.Color.DarkGray;
-			this.panel7.Location = new System.Drawing.Point(6, 269);
+			this.panel7.Location = new System.Drawing.Point(6, 214);
 			this.panel7.Name = "panel7";
 			this.panel7.Size = new System.Drawing.Size(763, 15);
 			this.panel7.TabIndex = 18;
@@ -998,7 +998,7 @@ namespace GameplayTimeTracker
 			this.groupBox11.Controls.Add(this.lastVersionCheckTimeLabel);
 			this.groupBox11.Controls.Add(this.label31);
 			this.groupBox11.ForeColor = System.Drawing.Color.SteelBlue;
-			this.groupBox11.Location = new System.Drawing.Point(6, 164);
+			this.groupBox11.Location = new System.Drawing.Point(6, 109);
 			this.groupBox11.Name = "groupBox11";
 			this.groupBox11.Size = new System.Drawing.Size(763, 100);
 			this.groupBox11.TabIndex = 17;

@@ -1,10 +1,13 @@
+extern alias Tracker;
+
 namespace GameplayTimeTracker.Tests
 {
     using System;
     using System.IO;
     using System.Linq;
     using System.Reflection;
-    using Support;
+    using Tracker::GameplayTimeTracker;
+    using Tracker::Support;
     using Xunit;
 
     public class ResourcesTests
@@ -38,7 +41,7 @@ namespace GameplayTimeTracker.Tests
         [Fact]
         public void ImagesAndIconsLoadAndTheDesignersFindTheirOwnResources()
         {
-            var missing = typeof(Properties.Resources).GetProperties(BindingFlags.Static | BindingFlags.NonPublic)
+            var missing = typeof(Tracker::GameplayTimeTracker.Properties.Resources).GetProperties(BindingFlags.Static | BindingFlags.NonPublic)
                 .Where(property => property.PropertyType != typeof(System.Resources.ResourceManager) && property.PropertyType != typeof(System.Globalization.CultureInfo))
                 .Where(property => property.GetValue(null) == null)
                 .Select(property => property.Name);

@@ -1,0 +1,88 @@
+extern alias Tracker;
+
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using Core = Tracker::GameplayTimeTracker.ApplicationCore;
+using HiddenForm = Tracker::GameplayTimeTracker.HiddenForm;
+
+namespace GameplayTimeTracker.Tests
+{
+    /// <summary>
+    /// The start path: Program → ApplicationCore → HiddenForm (tray) → MainForm.
+    /// </summary>
+    [Collection("Tracker runs")]
+    public class StartTests
+    {
+        [Fact]
+        public void FirstStartCreatesTheProfileDatabaseAndTheNextStartReadsIt()
+        {
+            TrackerRun.DeleteUserData();
+            using (TrackerRun run = TrackerRun.Start(DialogResult.Yes))
+            {
+                Assert.True(run.Do(() => Core.Instance.Initialized));
+                Assert.True(run.Do(() => File.Exists(Path.Combine(Core.Instance.UserProfiles.CurrentProfile.Path, "GameplayTimeTracker.sqlite"))));
+                Assert.True(run.Do(() => HiddenFormField<NotifyIcon>("trayIcon").Visible));
+                Assert.True(run.WaitFor(() => ((Form)typeof(Core).GetField("notificationFormInstance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Core.Instance)).Visible, DialogResult.OK));
+
+                run.Do(() => Core.Instance.Entities.ConfigurationSettings.DisplayStartupTips = false);
+                Assert.True(run.Exit(DialogResult.OK));
+            }
+
+            // The database is there now: no question is asked, and the setting saved before exit is read back.
+            using (TrackerRun run = TrackerRun.Start(DialogResult.Cancel))
+            {
+                Assert.True(run.Do(() => Core.Instance.Initialized));
+                Assert.False(run.Do(() => Core.Instance.Entities.ConfigurationSettings.DisplayStartupTips));
+            }
+        }
+
+        [Fact]
+        public void RefusingToCreateTheDatabaseEndsTheProgram()
+        {
+            TrackerRun.DeleteUserData();
+            using (TrackerRun run = TrackerRun.Start(DialogResult.No))
+            {
+                Assert.False(run.Running);
+                Assert.Empty(Directory.GetFiles(TrackerRun.UserDataPath, "*.sqlite", SearchOption.AllDirectories));
+            }
+        }
+
+        [Fact]
+        public void SecondInstanceOpensTheMainWindowOfTheFirstAndExitAsksFirst()
+        {
+            using (TrackerRun run = TrackerRun.Start(DialogResult.Yes))
+            {
+                using (Process second = Process.Start(new ProcessStartInfo("mono", "GameplayTimeTracker.exe") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory }))
+                {
+                    Assert.True(second.WaitForExit(60000));
+                }
+
+                // The start-up tips the main window opens with are closed on the way.
+                Assert.True(run.WaitFor(() => Core.Instance.MainFormInstance != null && Core.Instance.MainFormInstance.Visible, DialogResult.OK));
+
+                // Exit answered with Cancel keeps the program running.
+                Assert.False(run.Exit(DialogResult.Cancel));
+                Assert.True(run.Do(() => HiddenFormField<NotifyIcon>("trayIcon").Visible));
+
+                // Pausing data collection from the tray menu stops the periodic work.
+                run.Do(() =>
+                {
+                    HiddenFormField<ToolStripMenuItem>("dataAcqusitionToolStripMenuItem").PerformClick();
+                    return true;
+                });
+                Assert.False(run.Do(() => HiddenFormField<Timer>("refreshTimer").Enabled));
+
+                Assert.True(run.Exit(DialogResult.OK));
+            }
+        }
+
+        private static T HiddenFormField<T>(string name)
+        {
+            return (T)typeof(HiddenForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Core.Instance.HiddenFormInstance);
+        }
+    }
+}
