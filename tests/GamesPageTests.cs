@@ -349,17 +349,20 @@ namespace GameplayTimeTracker.Tests
         [Fact]
         public void StatisticsAreExportedToCsvFiles()
         {
-            string applicationsFile = run.Do(() =>
+            string applicationsFile = run.Do(() => Path.Combine(Core.Instance.AppDataPath, "Export", "Applications.csv"));
+            File.Delete(applicationsFile);
+            run.Do(() =>
             {
                 Page.AddGame("Elite", null, 4);
-                Page.Later(Page.List, "ExportStatisticsToCSVFilesToolStripMenuItem_Click");
-                return Path.Combine(Core.Instance.AppDataPath, "Export", "Applications.csv");
+                return Page.Later(Page.List, "ExportStatisticsToCSVFilesToolStripMenuItem_Click");
             });
-            File.Delete(applicationsFile);
 
             // The message that tells where the files are is answered with OK.
-            Assert.True(run.WaitFor(() => File.Exists(Path.Combine(Core.Instance.AppDataPath, "Export", "Applications.csv")), DialogResult.OK));
-            Assert.Contains(File.ReadAllLines(applicationsFile), l => l.StartsWith("\"Elite\","));
+            Assert.True(run.WaitFor(() =>
+            {
+                string file = Path.Combine(Core.Instance.AppDataPath, "Export", "Applications.csv");
+                return File.Exists(file) && File.ReadAllLines(file).Any(l => l.StartsWith("\"Elite\","));
+            }, DialogResult.OK));
             Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(applicationsFile), "Statistics.csv")));
         }
 

@@ -156,14 +156,23 @@ namespace GameplayTimeTracker.Tests
             {
                 DateTime end = DateTime.Now.AddSeconds(answer == DialogResult.OK ? 60 : 3);
                 DateTime nextClose = DateTime.MinValue;
+                // The field, not the property: the property would make a new form once the
+                // program has let its own go.
+                var hiddenForm = (Form)typeof(Core).GetField("hiddenFormInstance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Core.Instance);
                 while (uiThread.IsAlive && DateTime.Now < end)
                 {
                     // Mono drops a close asked for while a modal window is open, so it is asked
                     // again once none is.
-                    Form hiddenForm = Core.Instance.HiddenFormInstance;
-                    if (DateTime.Now >= nextClose && !hiddenForm.IsDisposed && !System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(form => form.Modal))
+                    if (DateTime.Now >= nextClose && hiddenForm != null && !hiddenForm.IsDisposed && !System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(form => form.Modal))
                     {
-                        hiddenForm.BeginInvoke((Action)(() => hiddenForm.Close()));
+                        try
+                        {
+                            hiddenForm.BeginInvoke((Action)(() => hiddenForm.Close()));
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            // Closed meanwhile.
+                        }
                         nextClose = DateTime.Now.AddSeconds(2);
                     }
 
