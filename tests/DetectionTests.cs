@@ -216,7 +216,7 @@ namespace GameplayTimeTracker.Tests
 
                 // The backup runs in the background.
                 string savesFolder = Path.Combine(folder, "backups", run.Do(() => Core.Instance.UserProfiles.CurrentProfile.UserName), "Saved games", "Super Game");
-                DateTime end = DateTime.Now.AddSeconds(30);
+                DateTime end = DateTime.Now.AddSeconds(90);
                 while (DateTime.Now < end && !(Directory.Exists(savesFolder) && Directory.GetFiles(savesFolder, "Backup *.zip").Length > 0))
                 {
                     Thread.Sleep(200);

@@ -1,9 +1,12 @@
 extern alias Migrate;
+extern alias Tracker;
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
+using Core = Tracker::GameplayTimeTracker.ApplicationCore;
 using MainEntities = Migrate::MigrateXmlToSqlite.MainEntities;
 using Migrator = Migrate::MigrateXmlToSqlite.Migrator;
 
@@ -13,6 +16,7 @@ namespace GameplayTimeTracker.Tests
     /// MigrateXmlToSqlite: an XML user data set moved into a database made from the template, and
     /// the runs the program refuses.
     /// </summary>
+    [Collection("Tracker runs")]
     public class MigratorTests : IDisposable
     {
         readonly string xmlPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -146,6 +150,27 @@ namespace GameplayTimeTracker.Tests
             Assert.Contains("Data migration was cancelled by user!", RunProgram(xmlPath, "N"));
             Assert.Equal("existing", File.ReadAllText(databaseFileName));
             Assert.True(File.Exists(Path.Combine(xmlPath, "Applications.xml")));
+        }
+
+        [Fact]
+        public void TrackerFindingXmlFilesInItsProfileMigratesThemAndGoesOnWithTheDatabase()
+        {
+            WriteXmlSet();
+            TrackerRun.DeleteUserData();
+            string profilePath = Path.Combine(TrackerRun.UserDataPath, "Profiles", "Player");
+            Directory.CreateDirectory(profilePath);
+            foreach (string file in Directory.GetFiles(xmlPath))
+            {
+                File.Copy(file, Path.Combine(profilePath, Path.GetFileName(file)));
+            }
+
+            // No question about a missing database: the migration made it.
+            using (TrackerRun run = TrackerRun.Start(DialogResult.Cancel))
+            {
+                Assert.True(run.Do(() => Core.Instance.Initialized));
+                Assert.Equal("Doom|Mario|Solitaire", run.Do(() => string.Join("|", Core.Instance.Entities.Applications.Items.Select(a => a.Properties.ProductName).OrderBy(n => n))));
+                Assert.Empty(Directory.GetFiles(profilePath, "*.xml"));
+            }
         }
     }
 }

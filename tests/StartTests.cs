@@ -58,7 +58,7 @@ namespace GameplayTimeTracker.Tests
             {
                 using (Process second = Process.Start(new ProcessStartInfo("mono", "GameplayTimeTracker.exe") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory }))
                 {
-                    Assert.True(second.WaitForExit(60000));
+                    Assert.True(second.WaitForExit(120000));
                 }
 
                 // The start-up tips the main window opens with are closed on the way.

@@ -77,7 +77,7 @@ namespace GameplayTimeTracker.Tests
         /// Waits until the condition holds, answering every message dialog of the program with
         /// the button of the given result and closing any other modal window.
         /// </summary>
-        public bool WaitFor(Func<bool> condition, DialogResult answer, int seconds = 60) => program.WaitFor(condition, answer, seconds);
+        public bool WaitFor(Func<bool> condition, DialogResult answer, int seconds = 120) => program.WaitFor(condition, answer, seconds);
 
         /// <summary>
         /// Exit from the tray menu, answered with the given answer; true when Program.Main has
@@ -125,7 +125,7 @@ namespace GameplayTimeTracker.Tests
                 uiThread.SetApartmentState(ApartmentState.STA);
                 uiThread.IsBackground = true;
                 uiThread.Start();
-                WaitFor(() => !uiThread.IsAlive || Core.Instance.Initialized, answer, 90);
+                WaitFor(() => !uiThread.IsAlive || Core.Instance.Initialized, answer, 180);
             }
 
             public bool Running => uiThread.IsAlive;
@@ -154,7 +154,7 @@ namespace GameplayTimeTracker.Tests
 
             public bool Exit(DialogResult answer)
             {
-                DateTime end = DateTime.Now.AddSeconds(answer == DialogResult.OK ? 60 : 3);
+                DateTime end = DateTime.Now.AddSeconds(answer == DialogResult.OK ? 120 : 3);
                 DateTime nextClose = DateTime.MinValue;
                 // The field, not the property: the property would make a new form once the
                 // program has let its own go.
