@@ -11,6 +11,8 @@ export WINDIR="${WINDIR:-/windows}"
 export LD_LIBRARY_PATH="$root/out/native${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 # Mono's configuration, with kernel32.dll and gdi32.dll sent to those stand-ins (made by their Makefile).
 export MONO_CONFIG="$root/out/native/mono-config"
+# The sound device stand-in (the machines here have no sound card).
+export ALSA_CONFIG_PATH="$root/stubs/alsa/asound.conf"
 
 build() {
   if [ -f stubs/native/Makefile ]; then make -s -C stubs/native OUT="$root/out/native"; fi
