@@ -35,12 +35,9 @@ namespace GameplayTimeTracker.Tests
 
         public GamesPageRun()
         {
-            TrackerRun.DeleteUserData();
-            Run = TrackerRun.Start(DialogResult.Yes);
+            Run = TrackerRun.StartWithMainWindow();
             Run.Do(() =>
             {
-                Core.Instance.Entities.ConfigurationSettings.DisplayStartupTips = false;
-                Core.Instance.DisplayMainForm();
                 Page.Find<Button>(Core.Instance.MainFormInstance, "myGamesButton").PerformClick();
                 return true;
             });
@@ -66,18 +63,7 @@ namespace GameplayTimeTracker.Tests
             run = fixture.Run;
         }
 
-        /// <summary>
-        /// Repeats the step on the program's UI thread until it reports done.
-        /// </summary>
-        private void Until(Func<bool> step)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!run.Do(step))
-            {
-                Assert.True(DateTime.Now < end);
-                Thread.Sleep(200);
-            }
-        }
+        private void Until(Func<bool> step) => run.Until(step);
 
         [Fact]
         public void GroupListShowsUserGroupsAndTheBuiltInCategoriesInOrder()

@@ -31,14 +31,7 @@ namespace GameplayTimeTracker.Tests
 
         public PagesRun()
         {
-            TrackerRun.DeleteUserData();
-            Run = TrackerRun.Start(DialogResult.Yes);
-            Run.Do(() =>
-            {
-                Core.Instance.Entities.ConfigurationSettings.DisplayStartupTips = false;
-                Core.Instance.DisplayMainForm();
-                return true;
-            });
+            Run = TrackerRun.StartWithMainWindow();
         }
 
         public void Dispose()
@@ -61,15 +54,7 @@ namespace GameplayTimeTracker.Tests
             run = fixture.Run;
         }
 
-        private void Until(Func<bool> step)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!run.Do(step))
-            {
-                Assert.True(DateTime.Now < end);
-                Thread.Sleep(200);
-            }
-        }
+        private void Until(Func<bool> step) => run.Until(step);
 
         /// <summary>
         /// Opens the page through its start screen button.

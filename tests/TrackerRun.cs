@@ -55,6 +55,35 @@ namespace GameplayTimeTracker.Tests
             return new TrackerRun(answer);
         }
 
+        /// <summary>
+        /// A first start on new user data, with the main window open and no start-up tips.
+        /// </summary>
+        public static TrackerRun StartWithMainWindow()
+        {
+            DeleteUserData();
+            TrackerRun run = Start(DialogResult.Yes);
+            run.Do(() =>
+            {
+                Core.Instance.Entities.ConfigurationSettings.DisplayStartupTips = false;
+                Core.Instance.DisplayMainForm();
+                return true;
+            });
+            return run;
+        }
+
+        /// <summary>
+        /// Repeats the step on the program's UI thread until it reports done.
+        /// </summary>
+        public void Until(Func<bool> step)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (!Do(step))
+            {
+                Xunit.Assert.True(DateTime.Now < end);
+                Thread.Sleep(200);
+            }
+        }
+
         public static void DeleteUserData()
         {
             if (Directory.Exists(UserDataPath))
