@@ -74,36 +74,24 @@ namespace Support64
             this.remoteRegistryOperations = (RemotingInterface.IRegistryOperations)remoteObject;
         }
 
+        // A query answered with its error text, as both the helper and this process answer it.
+        private delegate T Operation<T>(out string errorMessage);
+
         #region IProcessOperations Members
 
         public string GetProcessMainModuleFileName(int processId, bool processIs64Bit, out string errorMessage)
         {
-            if (GetArchitecture(processIs64Bit) == ProcessArchitecture.Win64)
-            {
-                try
+            return Answer(processIs64Bit,
+                (out string error) => this.remoteProcessOperations.GetProcessMainModuleFileName(processId, out error),
+                (out string error) =>
                 {
-                    return this.remoteProcessOperations.GetProcessMainModuleFileName(processId, out errorMessage);
-                }
-                catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-                {
-                    errorMessage = ex.Message;
-                    return null;
-                }
-            }
-
-            errorMessage = null;
-            try
-            {
-                using (Process process = Process.GetProcessById(processId))
-                {
-                    return process.MainModule.FileName;
-                }
-            }
-            catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-            {
-                errorMessage = ex.Message;
-                return null;
-            }
+                    error = null;
+                    using (Process process = Process.GetProcessById(processId))
+                    {
+                        return process.MainModule.FileName;
+                    }
+                },
+                out errorMessage);
         }
 
         /// <summary>
@@ -111,32 +99,17 @@ namespace Support64
         /// </summary>
         public string[] GetProcessModuleFileNames(int processId, bool processIs64Bit, out string errorMessage)
         {
-            if (GetArchitecture(processIs64Bit) == ProcessArchitecture.Win64)
-            {
-                try
+            return Answer(processIs64Bit,
+                (out string error) => this.remoteProcessOperations.GetProcessModuleFileNames(processId, out error),
+                (out string error) =>
                 {
-                    return this.remoteProcessOperations.GetProcessModuleFileNames(processId, out errorMessage);
-                }
-                catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-                {
-                    errorMessage = ex.Message;
-                    return null;
-                }
-            }
-
-            errorMessage = null;
-            try
-            {
-                using (Process process = Process.GetProcessById(processId))
-                {
-                    return process.Modules.Cast<ProcessModule>().Select(m => m.ModuleName).ToArray();
-                }
-            }
-            catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-            {
-                errorMessage = ex.Message;
-                return null;
-            }
+                    error = null;
+                    using (Process process = Process.GetProcessById(processId))
+                    {
+                        return process.Modules.Cast<ProcessModule>().Select(m => m.ModuleName).ToArray();
+                    }
+                },
+                out errorMessage);
         }
 
         #endregion
@@ -148,34 +121,19 @@ namespace Support64
         /// </summary>
         public string[] GetRegistrySubkeys(bool processIs64Bit, bool localMachine, string keyName)
         {
-            string errorMessage = null;
-            string[] result = null;
-            if (GetArchitecture(processIs64Bit) == ProcessArchitecture.Win64)
-            {
-                try
+            string errorMessage;
+            string[] result = Answer(processIs64Bit,
+                (out string error) => this.remoteRegistryOperations.GetRegistrySubkeys(localMachine, keyName, out error),
+                (out string error) =>
                 {
-                    result = this.remoteRegistryOperations.GetRegistrySubkeys(localMachine, keyName, out errorMessage);
-                }
-                catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-                {
-                    errorMessage = ex.Message;
-                }
-            }
-            else
-            {
-                try
-                {
+                    error = null;
                     using (RegistryKey baseKey = OpenBaseKey32(localMachine))
                     using (RegistryKey key = baseKey.OpenSubKey(keyName))
                     {
-                        result = key?.GetSubKeyNames();
+                        return key?.GetSubKeyNames();
                     }
-                }
-                catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-                {
-                    errorMessage = ex.Message;
-                }
-            }
+                },
+                out errorMessage);
 
             LogError("GetRegistrySubkeys", keyName, errorMessage);
             return result;
@@ -187,34 +145,19 @@ namespace Support64
         /// </summary>
         public object GetRegistryKeyValue(bool processIs64Bit, bool localMachine, string keyName, string subkeyName)
         {
-            string errorMessage = null;
-            object result = null;
-            if (GetArchitecture(processIs64Bit) == ProcessArchitecture.Win64)
-            {
-                try
+            string errorMessage;
+            object result = Answer(processIs64Bit,
+                (out string error) => this.remoteRegistryOperations.GetRegistryKeyValue(localMachine, keyName, subkeyName, out error),
+                (out string error) =>
                 {
-                    result = this.remoteRegistryOperations.GetRegistryKeyValue(localMachine, keyName, subkeyName, out errorMessage);
-                }
-                catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-                {
-                    errorMessage = ex.Message;
-                }
-            }
-            else
-            {
-                try
-                {
+                    error = null;
                     using (RegistryKey baseKey = OpenBaseKey32(localMachine))
                     using (RegistryKey key = baseKey.OpenSubKey(keyName))
                     {
-                        result = key?.GetValue(subkeyName);
+                        return key?.GetValue(subkeyName);
                     }
-                }
-                catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-                {
-                    errorMessage = ex.Message;
-                }
-            }
+                },
+                out errorMessage);
 
             LogError("GetRegistryKeyValue", keyName, errorMessage);
             return result;
@@ -225,35 +168,20 @@ namespace Support64
         /// </summary>
         public bool SetRegistryKeyValue(bool processIs64Bit, bool localMachine, string keyName, string subkeyName, object subkeyValueData, RegistryValueKind subkeyValueKind)
         {
-            string errorMessage = null;
-            bool result = false;
-            if (GetArchitecture(processIs64Bit) == ProcessArchitecture.Win64)
-            {
-                try
+            string errorMessage;
+            bool result = Answer(processIs64Bit,
+                (out string error) => this.remoteRegistryOperations.SetRegistryKeyValue(localMachine, keyName, subkeyName, subkeyValueData, subkeyValueKind, out error),
+                (out string error) =>
                 {
-                    result = this.remoteRegistryOperations.SetRegistryKeyValue(localMachine, keyName, subkeyName, subkeyValueData, subkeyValueKind, out errorMessage);
-                }
-                catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-                {
-                    errorMessage = ex.Message;
-                }
-            }
-            else
-            {
-                try
-                {
+                    error = null;
                     using (RegistryKey baseKey = OpenBaseKey32(localMachine))
                     using (RegistryKey key = baseKey.CreateSubKey(keyName))
                     {
                         key.SetValue(subkeyName, subkeyValueData, subkeyValueKind);
-                        result = true;
+                        return true;
                     }
-                }
-                catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-                {
-                    errorMessage = ex.Message;
-                }
-            }
+                },
+                out errorMessage);
 
             LogError("SetRegistryKeyValue", keyName, errorMessage);
             return result;
@@ -264,42 +192,26 @@ namespace Support64
         /// </summary>
         public bool DeleteRegistryKeyValue(bool processIs64Bit, bool localMachine, string keyName, string subkeyName)
         {
-            string errorMessage = null;
-            bool result = false;
-            if (GetArchitecture(processIs64Bit) == ProcessArchitecture.Win64)
-            {
-                try
-                {
-                    result = this.remoteRegistryOperations.DeleteRegistryKeyValue(localMachine, keyName, subkeyName, out errorMessage);
-                }
-                catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-                {
-                    errorMessage = ex.Message;
-                }
-            }
-            else
-            {
-                try
+            string errorMessage;
+            bool result = Answer(processIs64Bit,
+                (out string error) => this.remoteRegistryOperations.DeleteRegistryKeyValue(localMachine, keyName, subkeyName, out error),
+                (out string error) =>
                 {
                     using (RegistryKey baseKey = OpenBaseKey32(localMachine))
                     using (RegistryKey key = baseKey.OpenSubKey(keyName, true))
                     {
                         if (key == null)
                         {
-                            errorMessage = "Registry key not found: " + keyName;
+                            error = "Registry key not found: " + keyName;
+                            return false;
                         }
-                        else
-                        {
-                            key.DeleteValue(subkeyName);
-                            result = true;
-                        }
+
+                        error = null;
+                        key.DeleteValue(subkeyName);
+                        return true;
                     }
-                }
-                catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
-                {
-                    errorMessage = ex.Message;
-                }
-            }
+                },
+                out errorMessage);
 
             LogError("DeleteRegistryKeyValue", keyName, errorMessage);
             return result;
@@ -336,6 +248,23 @@ namespace Support64
         private static string ReplaceVariable(string text, string variableName, string replacementName)
         {
             return Regex.Replace(text, "%" + Regex.Escape(variableName) + "%", "%" + replacementName + "%", RegexOptions.IgnoreCase);
+        }
+
+        /// <summary>
+        /// The helper answers for a 64-bit process, this process for a 32-bit one; an exception
+        /// becomes the error text.
+        /// </summary>
+        private static T Answer<T>(bool processIs64Bit, Operation<T> remote, Operation<T> local, out string errorMessage)
+        {
+            try
+            {
+                return (GetArchitecture(processIs64Bit) == ProcessArchitecture.Win64 ? remote : local)(out errorMessage);
+            }
+            catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException))
+            {
+                errorMessage = ex.Message;
+                return default(T);
+            }
         }
 
         private static ProcessArchitecture GetArchitecture(bool processIs64Bit)
