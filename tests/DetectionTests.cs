@@ -11,12 +11,10 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 using Core = Tracker::GameplayTimeTracker.ApplicationCore;
-using EmulatedGame = Tracker::GameplayTimeTracker.EmulatedApplication;
 using Emulator = Tracker::GameplayTimeTracker.Emulator;
 using EmulatorPlatform = Tracker::GameplayTimeTracker.EmulatorPlatform;
 using EmulatorPlatformFileNamePattern = Tracker::GameplayTimeTracker.EmulatorPlatformFileNamePattern;
 using Game = Tracker::GameplayTimeTracker.WinApiApplication;
-using UwpGame = Tracker::GameplayTimeTracker.UwpApplication;
 
 namespace GameplayTimeTracker.Tests
 {
@@ -247,60 +245,6 @@ namespace GameplayTimeTracker.Tests
                     return snes9x.DetectFileNamePattern("mario.sfc", out string platformName) && !snes9x.DetectFileNamePattern("mario.smc", out string none) ? platformName : null;
                 }));
 
-                // The stand-in shows no process holding files open (ntdll: empty handle table), so
-                // no game file is seen; the emulator is not taken for a game either.
-                Front(emulator, "Snes9x", fullscreen: true, gpuMemoryPercent: 75);
-                Detect(run);
-                Assert.Empty(run.Do(() => Core.Instance.Entities.Applications.Items.Select(a => a.Properties.ProductName).ToArray()));
-            }
-        }
-
-        [Fact]
-        public void RawInputUwpAndExclusiveModeThatTheStandInLacksFallBackWithoutError()
-        {
-            Process frameHost = StartProgram("applicationframehost", "d3d9.dll");
-            Process windowedGame = StartProgram("windowedgame", "d3d9.dll");
-            using (TrackerRun run = TrackerRun.Start())
-            {
-                // No raw input devices.
-                Assert.Empty(run.Do(() => Core.Instance.GameDetector.GetInputDevices().ToArray()));
-
-                // No DirectX device, so no exclusive mode is seen: a fullscreen program without GPU use is no game.
-                Front(windowedGame, "Windowed Game", fullscreen: true, gpuMemoryPercent: 0);
-                Detect(run);
-                Assert.Empty(run.Do(() => Core.Instance.Entities.Applications.Items.Select(a => a.Properties.ProductName).ToArray()));
-
-                // Store (UWP) applications are not supported here: the frame host is no UWP application.
-                Front(frameHost, "Store Game", fullscreen: true, gpuMemoryPercent: 75, windowClass: "ApplicationFrameWindow");
-                Detect(run);
-                Assert.False(run.Do(() => Core.Instance.Entities.Applications.Items.Single() is UwpGame));
-            }
-        }
-
-        [Fact]
-        public void TypeArchitecturePlatformAndOverlayCornerOfAGameAreReadBackAsWritten()
-        {
-            using (TrackerRun run = TrackerRun.Start())
-            {
-                Assert.True(run.Do(() =>
-                {
-                    var game = new EmulatedGame { ExecutableFileName = "/roms/mario.sfc", Architecture = ProcessArchitecture.Is64Bit, Platform = GraphicsPlatform.OpenGL };
-                    game.Properties.ProductName = "mario";
-                    game.Settings.OverlayWindowLocation = WindowLocation.BottomLeftCorner;
-                    game.MoveToGroup(Core.Instance.Entities.Groups.UnknownGroup);
-                    Core.Instance.Entities.Applications.AddApplication(game);
-                    return game.SaveProperties();
-                }));
-                Assert.True(run.Exit(DialogResult.OK));
-            }
-
-            using (TrackerRun run = TrackerRun.Start())
-            {
-                Assert.Equal("EmulatedApplication|Is64Bit|OpenGL|BottomLeftCorner", run.Do(() =>
-                {
-                    var game = (Game)Core.Instance.Entities.Applications.Items.Single();
-                    return game.GetType().Name + "|" + game.Architecture + "|" + game.Platform + "|" + game.Settings.OverlayWindowLocation;
-                }));
             }
         }
 

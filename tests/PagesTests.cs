@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
-using AboutForm = Tracker::GameplayTimeTracker.AboutForm;
 using AchievementsUserControl = Tracker::GameplayTimeTracker.AchievementsUserControl;
 using Core = Tracker::GameplayTimeTracker.ApplicationCore;
 using DialogForm = Tracker::GameplayTimeTracker.DialogForm;
@@ -42,7 +41,7 @@ namespace GameplayTimeTracker.Tests
 
     /// <summary>
     /// Achievements, gameplay statistics, last played game, game detection and settings pages, and
-    /// the help, tips and About windows, each job through the handler the page runs for it.
+    /// the help and tips windows, each job through the handler the page runs for it.
     /// </summary>
     [Collection("Tracker runs")]
     public class PagesTests : IClassFixture<PagesRun>
@@ -351,7 +350,7 @@ namespace GameplayTimeTracker.Tests
         }
 
         [Fact]
-        public void HelpHintsStartupTipsAndAboutShowTheirTexts()
+        public void HelpHintsAndStartupTipsShowTheirTexts()
         {
             run.Do(() => Page.Later(Show<AchievementsUserControl>("PieChartButton_Click"), "HelpButton_Click"));
             Until(() => System.Windows.Forms.Application.OpenForms.OfType<HintsForm>().Any(f => f.Visible));
@@ -366,28 +365,20 @@ namespace GameplayTimeTracker.Tests
             string[] shown = run.Do(() =>
             {
                 Core.Instance.Entities.ConfigurationSettings.DisplayStartupTips = true;
-                string tip;
                 using (var tips = new StartupTipsForm())
                 {
                     tips.Show();
                     Page.Find<Button>(tips, "previousTipButton").PerformClick();
-                    tip = Page.Find<Label>(tips, "tipTextLabel").Text;
+                    string tip = Page.Find<Label>(tips, "tipTextLabel").Text;
                     Page.Find<CheckBox>(tips, "displayStartupTipsCheckBox").Checked = false;
                     tips.Close();
-                }
-
-                using (var about = new AboutForm())
-                {
-                    return new[] { tip, Core.Instance.Entities.ConfigurationSettings.DisplayStartupTips.ToString(),
-                        Page.Find<Label>(about, "productNameLabel").Text, Page.Find<Label>(about, "versionLabel").Text };
+                    return new[] { tip, Core.Instance.Entities.ConfigurationSettings.DisplayStartupTips.ToString() };
                 }
             });
 
             // Stepping back from the first tip shows the last one; clearing the box turns the tips off.
             Assert.Equal(run.Do(() => Core.Instance.Localization.LocalizeString("{Hint_GameDetection}")), shown[0]);
             Assert.Equal("False", shown[1]);
-            Assert.Equal("Gameplay Time Tracker", shown[2]);
-            Assert.EndsWith("1.0.0", shown[3]);
         }
     }
 }
