@@ -57,7 +57,7 @@ namespace GameplayTimeTracker.Tests
         }
 
         [Fact]
-        public void FullscreenProgramUsingTheGpuBecomesAGameWhoseSessionFollowsTheForeground()
+        public void FullscreenProgramUsingTheGpuBecomesAGameWhoseSessionFollowsTheForegroundAndItsProcess()
         {
             Process game = StartProgram("supergame", "d3d9.dll");
             Process notepad = StartProgram("notepad");
@@ -100,6 +100,19 @@ namespace GameplayTimeTracker.Tests
                         (today.Runtime.Full == first.Statistics.Runtime.Last.Full);
                 }));
                 Assert.InRange(run.Do(() => Core.Instance.Entities.Applications.Items[0].Statistics.Runtime.Total.Full), suspended + TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(60));
+
+                // The game's process ending ends its session too: counted and saved within seconds.
+                Thread.Sleep(1000);
+                otherGame.Kill();
+                run.Until(() => !Core.Instance.Entities.Applications.Items[1].IsRunning);
+                Assert.Equal("1|2|True", run.Do(() =>
+                {
+                    var second = Core.Instance.Entities.Applications.Items[1];
+                    var today = Core.Instance.Entities.Statistics.TodayStatistics;
+                    return second.Statistics.RunCount + "|" + today.RunCount + "|" +
+                        (today.Runtime.Full == Core.Instance.Entities.Applications.Items[0].Statistics.Runtime.Total.Full + second.Statistics.Runtime.Total.Full);
+                }));
+                Assert.InRange(run.Do(() => Core.Instance.Entities.Applications.Items[1].Statistics.Runtime.Total.Full), TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(4));
             }
         }
 

@@ -2,6 +2,7 @@ using DirectXInterface;
 using Microsoft.Win32.SafeHandles;
 using Support.WinApi;
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
 
@@ -26,6 +27,15 @@ namespace Support
         public void StartWaitingForProcessTermination(uint processId)
         {
             StopWaitingForProcessTermination();
+
+            // Mono waits only on handles it made itself, so there an event that is never set times
+            // out each second, and the callback looks for the process in /proc.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                waitObject = new ManualResetEvent(false);
+                registeredWaitHandle = ThreadPool.RegisterWaitForSingleObject(waitObject, new WaitOrTimerCallback(RegisterWaitForSingleObjectCallbackProc), processId, 1000, false);
+                return;
+            }
 
             // Synchronize access is enough to wait on the handle.
             IntPtr processHandle = OpenProcess(ProcessAccessFlags.Synchronize, false, processId);
@@ -98,6 +108,13 @@ namespace Support
         /// </summary>
         private void RegisterWaitForSingleObjectCallbackProc(object state, bool timedOut)
         {
+            // Under Mono (timedOut) only the call that finds the process gone and unregisters the
+            // wait raises the event: once, and not after a stop.
+            if (timedOut && (Directory.Exists("/proc/" + state) || registeredWaitHandle?.Unregister(null) != true))
+            {
+                return;
+            }
+
             ProcessTerminated?.Invoke(this, new EventArgs());
         }
     }
