@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 using Core = Tracker::GameplayTimeTracker.ApplicationCore;
+using EmulatedApplication = Tracker::GameplayTimeTracker.EmulatedApplication;
 using Emulator = Tracker::GameplayTimeTracker.Emulator;
 using EmulatorPlatform = Tracker::GameplayTimeTracker.EmulatorPlatform;
 using EmulatorPlatformFileNamePattern = Tracker::GameplayTimeTracker.EmulatorPlatformFileNamePattern;
@@ -241,23 +242,44 @@ namespace GameplayTimeTracker.Tests
         }
 
         [Fact]
-        public void EmulatorInFrontIsNoGameItselfAndItsGameIsFoundOnlyAmongTheFilesItHasOpen()
+        public void RomThatTheEmulatorInFrontHoldsOpenBecomesTheGameAndAnEmulatorWithoutOneAddsNothing()
         {
-            File.WriteAllText(Path.Combine(folder, "mario.sfc"), "rom");
-            Process emulator = StartProgram("snes9x", "d3d9.dll", Path.Combine(folder, "mario.sfc"));
+            string rom = Path.Combine(folder, "mario.sfc");
+            File.WriteAllText(rom, "rom");
+            Process snes9x = StartProgram("snes9x", "d3d9.dll", rom);
+            Process zsnes = StartProgram("zsnes", "d3d9.dll");
             using (TrackerRun run = TrackerRun.Start())
             {
-                Assert.Equal("SNES", run.Do(() =>
+                run.Do(() =>
                 {
-                    var snes9x = new Emulator { ProductName = "Snes9x", ExecutableFileName = "snes9x.exe" };
-                    var platform = new EmulatorPlatform { PlatformName = "SNES" };
-                    platform.AddFileNamePattern(new EmulatorPlatformFileNamePattern { Pattern = "*.sfc" });
-                    snes9x.AddPlatform(platform);
-                    snes9x.Save();
-                    Core.Instance.Entities.Emulators.AddEmulator(snes9x);
-                    return snes9x.DetectFileNamePattern("mario.sfc", out string platformName) && !snes9x.DetectFileNamePattern("mario.smc", out string none) ? platformName : null;
+                    foreach (string executableFileName in new[] { "snes9x.exe", "zsnes.exe" })
+                    {
+                        var emulator = new Emulator { ProductName = executableFileName, ExecutableFileName = executableFileName };
+                        var platform = new EmulatorPlatform { PlatformName = "SNES" };
+                        platform.AddFileNamePattern(new EmulatorPlatformFileNamePattern { Pattern = "*.sfc" });
+                        emulator.AddPlatform(platform);
+                        Core.Instance.Entities.Emulators.AddEmulator(emulator);
+                    }
+
+                    return true;
+                });
+
+                Front(zsnes, "ZSNES", fullscreen: true, gpuMemoryPercent: 75);
+                Detect(run);
+                Assert.Empty(run.Do(() => Core.Instance.Entities.Applications.Items.Select(a => a.Properties.ProductName).ToArray()));
+
+                Front(snes9x, "Snes9x", fullscreen: true, gpuMemoryPercent: 75);
+                Detect(run);
+                Assert.Equal(rom + "|SNES|True", run.Do(() =>
+                {
+                    var detected = (EmulatedApplication)Core.Instance.Entities.Applications.Items.Single();
+                    return detected.ExecutableFileName + "|" + detected.Properties.CompanyName + "|" + detected.IsRunning;
                 }));
 
+                // The emulator without a game in front ends the session.
+                Front(zsnes, "ZSNES", fullscreen: true, gpuMemoryPercent: 75);
+                Detect(run);
+                Assert.Equal("1|False", run.Do(() => Core.Instance.Entities.Applications.Items.Single().Statistics.RunCount + "|" + Core.Instance.Entities.Applications.Items[0].IsRunning));
             }
         }
 

@@ -1,18 +1,36 @@
 /*
  * Stand-in for kernel32.dll (processes, packages, module resources, handles, files) on Linux.
  * Processes are the real ones in /proc; a process handle carries the process id (winstub.h).
+ * A handle of another process is one of its descriptors (ntdll.c); its duplicate in this process
+ * is a descriptor opened on /proc/PID/fd/N with O_PATH (it names the file without opening it, so
+ * a pipe cannot block), carried by a file handle (winstub.h).
  * Processes have no store packages, there is no WOW64 file system redirection, no PE module can
- * be mapped (so there are no resources), and no device or duplicated handles.
+ * be mapped (so there are no resources), and no device handles.
  */
+#define _GNU_SOURCE
 #include "winstub.h"
 
+#include <fcntl.h>
+#include <limits.h>
 #include <stdio.h>
 #include <string.h>
+#include <sys/stat.h>
+#include <unistd.h>
 
 #define SYNCHRONIZE 0x00100000u
 #define APPMODEL_ERROR_NO_PACKAGE 15700
 #define INVALID_HANDLE_VALUE ((HANDLE)(intptr_t)-1)
 #define FILE_TYPE_UNKNOWN 0
+#define FILE_TYPE_DISK 1
+#define FILE_TYPE_CHAR 2
+#define FILE_TYPE_PIPE 3
+
+/* The descriptor of a file handle, -1 for other handles. */
+static int handle_descriptor(HANDLE handle)
+{
+    uintptr_t value = (uintptr_t)handle;
+    return (value & ~(uintptr_t)0x0FFFFFFF) == FILE_HANDLE_TAG ? (int)(value & 0x0FFFFFFF) : -1;
+}
 
 /*
  * No handle is given for SYNCHRONIZE access: the caller would wait on it through a
@@ -39,7 +57,9 @@ WINAPI_EXPORT HANDLE GetCurrentProcess(void)
 
 WINAPI_EXPORT BOOL CloseHandle(HANDLE hObject)
 {
-    if (hObject == INVALID_HANDLE_VALUE || handle_process_id(hObject) < 0) {
+    int descriptor = handle_descriptor(hObject);
+
+    if (descriptor >= 0 ? close(descriptor) != 0 : hObject == INVALID_HANDLE_VALUE || handle_process_id(hObject) < 0) {
         errno = ERROR_INVALID_HANDLE;
         return FALSE;
     }
@@ -140,27 +160,61 @@ WINAPI_EXPORT DWORD SizeofResource(HMODULE hModule, HANDLE hResInfo)
     return 0;
 }
 
+/* Only into this process, the one target the tracker asks for. */
 WINAPI_EXPORT BOOL DuplicateHandle(HANDLE hSourceProcessHandle, HANDLE hSourceHandle, HANDLE hTargetProcessHandle, HANDLE *lpTargetHandle, DWORD dwDesiredAccess, BOOL bInheritHandle, DWORD dwOptions)
 {
-    (void)hSourceProcessHandle; (void)hSourceHandle; (void)hTargetProcessHandle; (void)dwDesiredAccess; (void)bInheritHandle; (void)dwOptions;
-    if (lpTargetHandle != NULL)
+    pid_t pid = handle_process_id(hSourceProcessHandle);
+    char path[48];
+    int descriptor;
+
+    (void)hTargetProcessHandle; (void)dwDesiredAccess; (void)bInheritHandle; (void)dwOptions;
+    snprintf(path, sizeof path, "/proc/%d/fd/%lu", (int)pid, (unsigned long)(uintptr_t)hSourceHandle);
+    if (pid < 0 || (descriptor = open(path, O_PATH | O_CLOEXEC)) < 0) {
         *lpTargetHandle = NULL;
-    errno = ERROR_INVALID_HANDLE;
-    return FALSE;
+        errno = ERROR_INVALID_HANDLE;
+        return FALSE;
+    }
+    *lpTargetHandle = (HANDLE)(uintptr_t)(FILE_HANDLE_TAG | (uint32_t)descriptor);
+    return TRUE;
 }
 
+/* Regular files and directories are on a disk. */
 WINAPI_EXPORT DWORD GetFileType(HANDLE hFile)
 {
-    (void)hFile;
-    errno = ERROR_INVALID_HANDLE;
-    return FILE_TYPE_UNKNOWN;
+    struct stat status;
+
+    if (handle_descriptor(hFile) < 0 || fstat(handle_descriptor(hFile), &status) != 0) {
+        errno = ERROR_INVALID_HANDLE;
+        return FILE_TYPE_UNKNOWN;
+    }
+    if (S_ISREG(status.st_mode) || S_ISDIR(status.st_mode))
+        return FILE_TYPE_DISK;
+    if (S_ISCHR(status.st_mode))
+        return FILE_TYPE_CHAR;
+    return S_ISFIFO(status.st_mode) || S_ISSOCK(status.st_mode) ? FILE_TYPE_PIPE : FILE_TYPE_UNKNOWN;
 }
 
+/* \\?\ and the Linux path that the descriptor names (readlink of /proc/self/fd/N). */
 WINAPI_EXPORT DWORD GetFinalPathNameByHandleW(HANDLE hFile, WCHAR *lpszFilePath, DWORD cchFilePath, DWORD dwFlags)
 {
-    (void)hFile; (void)lpszFilePath; (void)cchFilePath; (void)dwFlags;
-    errno = ERROR_INVALID_HANDLE;
-    return 0;
+    char link[32], target[PATH_MAX + 4] = "\\\\?\\";
+    WCHAR path[PATH_MAX + 4];
+    ssize_t length;
+    size_t count;
+
+    (void)dwFlags;
+    snprintf(link, sizeof link, "/proc/self/fd/%d", handle_descriptor(hFile));
+    if (handle_descriptor(hFile) < 0 || (length = readlink(link, target + 4, PATH_MAX - 1)) < 0) {
+        errno = ERROR_INVALID_HANDLE;
+        return 0;
+    }
+    target[4 + length] = '\0';
+    count = utf8_to_utf16(target, path, sizeof path / sizeof *path);
+    /* Too small: the size needed, with the terminating null. */
+    if (count >= cchFilePath)
+        return (DWORD)count + 1;
+    memcpy(lpszFilePath, path, (count + 1) * sizeof *path);
+    return (DWORD)count;
 }
 
 /* Devices are opened by path; there are none. */

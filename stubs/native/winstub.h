@@ -56,6 +56,8 @@ typedef struct { int32_t left, top, right, bottom; } RECT;
 #define PROCESS_HANDLE_TAG 0x40000000u
 static inline HANDLE process_handle(pid_t pid) { return (HANDLE)(uintptr_t)(PROCESS_HANDLE_TAG | (uint32_t)pid); }
 pid_t handle_process_id(HANDLE handle); /* -1 when the handle is no process handle */
+/* A file handle is a descriptor of this process with a tag bit (kernel32's duplicated handles). */
+#define FILE_HANDLE_TAG 0x10000000u
 
 /* The desktop: the window in the foreground, as the file named by GTT_DESKTOP_FILE says. */
 #define DESKTOP_FILE_VARIABLE "GTT_DESKTOP_FILE"
