@@ -118,6 +118,30 @@ namespace GameplayTimeTracker.Tests
         }
 
         [Fact]
+        public void FullscreenProgramHoldingTheDisplayExclusivelyIsAGameWithoutTheGpuChecks()
+        {
+            Process game = StartProgram("supergame", "d3d9.dll");
+            using (TrackerRun run = TrackerRun.Start())
+            {
+                run.Do(() =>
+                {
+                    Core.Instance.Entities.ConfigurationSettings.DetectExclusiveFullscreenMode = true;
+                    Core.Instance.Entities.ConfigurationSettings.DetectVideoMemoryUsage = false;
+                    Core.Instance.Entities.ConfigurationSettings.DetectGpuPowerUsage = false;
+                    return true;
+                });
+
+                Front(game, "Super Game", fullscreen: true, gpuMemoryPercent: 75);
+                Detect(run);
+                Assert.Empty(run.Do(() => Core.Instance.Entities.Applications.Items.Select(a => a.Properties.ProductName).ToArray()));
+
+                File.AppendAllText(Path.Combine(folder, "desktop.txt"), "exclusive = 1\n");
+                Detect(run);
+                Assert.Equal("Super Game", run.Do(() => Core.Instance.Entities.Applications.Items.Single().Properties.ProductName));
+            }
+        }
+
+        [Fact]
         public void ExitEndsTheSessionAndTheTotalsAndTheDayAreReadBackAfterARestart()
         {
             Process game = StartProgram("supergame", "d3d9.dll");

@@ -1,7 +1,9 @@
 // Stand-in for Managed DirectX (Microsoft.DirectX.Direct3D.dll): the Direct3D device and its creation
-// parameters. A device exists only on an adapter from Manager.Adapters, which is empty on this host,
-// so creating one fails as Direct3D fails where it has no adapter.
+// parameters. A device exists only on an adapter from Manager.Adapters; it is lost while the window in
+// front of the desktop file (GTT_DESKTOP_FILE) holds the display exclusively (`exclusive = 1`).
 using System;
+using System.Collections.Generic;
+using System.IO;
 
 namespace Microsoft.DirectX.Direct3D
 {
@@ -75,8 +77,35 @@ namespace Microsoft.DirectX.Direct3D
                 throw new ObjectDisposedException(nameof(Device));
             }
 
-            result = (int)ResultCode.Success;
-            return true;
+            result = (int)(ExclusiveWindowInFront() ? ResultCode.DeviceLost : ResultCode.Success);
+            return result == (int)ResultCode.Success;
+        }
+
+        /// <summary>
+        /// Reads the desktop file anew: "key = value" lines, '#' starts a comment. A window does not
+        /// outlive its process.
+        /// </summary>
+        static bool ExclusiveWindowInFront()
+        {
+            string fileName = Environment.GetEnvironmentVariable("GTT_DESKTOP_FILE");
+            if (fileName == null || !File.Exists(fileName))
+            {
+                return false;
+            }
+
+            var values = new Dictionary<string, string>();
+            foreach (string line in File.ReadAllLines(fileName))
+            {
+                string text = line.Split('#')[0];
+                int equals = text.IndexOf('=');
+                if (equals >= 0)
+                {
+                    values[text.Substring(0, equals).Trim()] = text.Substring(equals + 1).Trim();
+                }
+            }
+
+            return values.TryGetValue("exclusive", out string exclusive) && exclusive == "1" &&
+                values.TryGetValue("pid", out string pid) && int.TryParse(pid, out int processId) && processId > 0 && Directory.Exists("/proc/" + processId);
         }
 
         public void Dispose()

@@ -1,5 +1,5 @@
 // Stand-in for Managed DirectX (Microsoft.DirectX.Direct3D.dll): Manager and the list of display
-// adapters that Direct3D can drive. This host has no Direct3D driver, so the list is empty.
+// adapters that Direct3D can drive: one, the X display (DISPLAY) the program's windows are on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,7 +8,10 @@ namespace Microsoft.DirectX.Direct3D
 {
     public static class Manager
     {
-        static readonly AdapterListCollection adapters = new AdapterListCollection(new List<AdapterInformation>());
+        static readonly AdapterListCollection adapters = new AdapterListCollection(new List<AdapterInformation>
+        {
+            new AdapterInformation(0, new AdapterDetails { Description = "X display " + Environment.GetEnvironmentVariable("DISPLAY") }),
+        });
 
         public static AdapterListCollection Adapters
         {
