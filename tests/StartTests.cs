@@ -3,11 +3,14 @@ extern alias Tracker;
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using Core = Tracker::GameplayTimeTracker.ApplicationCore;
 using HiddenForm = Tracker::GameplayTimeTracker.HiddenForm;
+using MainEntities = Tracker::GameplayTimeTracker.MainEntities;
+using SettingsUserControl = Tracker::GameplayTimeTracker.SettingsUserControl;
 
 namespace GameplayTimeTracker.Tests
 {
@@ -77,6 +80,40 @@ namespace GameplayTimeTracker.Tests
                 Assert.False(run.Do(() => HiddenFormField<Timer>("refreshTimer").Enabled));
 
                 Assert.True(run.Exit(DialogResult.OK));
+            }
+        }
+
+        [Fact]
+        public void ProfileChosenFromTheTrayWithTheMainWindowOpenGetsItsOwnDatabase()
+        {
+            using (TrackerRun run = TrackerRun.StartWithMainWindow())
+            {
+                run.Do(() =>
+                {
+                    Page.Call(Core.Instance.MainFormInstance, "Button12_Click", null, EventArgs.Empty);
+                    return Page.Later(Page.Find<SettingsUserControl>(Core.Instance.MainFormInstance, "menuSettingsUserControl"), "addUserProfileButton_Click");
+                });
+                run.Until(() => Page.AnswerEntries("Alice"));
+
+                run.Until(() =>
+                {
+                    Page.Call(Core.Instance.HiddenFormInstance, "ShowUserProfilesMenu");
+                    ToolStripItem item = HiddenFormField<ToolStripMenuItem>("userProfilesToolStripMenuItem").DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Text == "Alice");
+                    return item != null && Core.Instance.HiddenFormInstance.BeginInvoke((Action)item.PerformClick) != null;
+                });
+
+                // The question whether to create Alice's database is answered with Yes.
+                Assert.True(run.WaitFor(() => Core.Instance.UserProfiles.CurrentProfile.UserName == "Alice" && File.Exists(Path.Combine(Core.Instance.UserProfiles.CurrentProfile.Path, "GameplayTimeTracker.sqlite")), DialogResult.Yes));
+                bool[] sizeSaved = run.Do(() => Core.Instance.UserProfiles.Items.OrderBy(p => p != Core.Instance.UserProfiles.CurrentProfile).Select(p =>
+                {
+                    using (var context = new MainEntities(Path.Combine(p.Path, "GameplayTimeTracker.sqlite")))
+                    {
+                        return context.Settings.Any(s => s.Key == "MainFormWidth");
+                    }
+                }).ToArray());
+
+                // Alice's database is there and has no window size; the main window's closing saved it in the profile left.
+                Assert.Equal(new[] { false, true }, sizeSaved);
             }
         }
 

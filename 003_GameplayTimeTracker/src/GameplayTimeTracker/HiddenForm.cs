@@ -233,6 +233,8 @@ namespace GameplayTimeTracker {
         private void Item_Click(object sender, EventArgs e) {
             var userProfile = (sender as ToolStripMenuItem).Tag as UserProfile;
 
+            // The main form saves its settings while closing, so it closes while the old profile is current.
+            ApplicationCore.Instance.MainFormInstance?.Close();
             ApplicationCore.Instance.UserProfiles.CurrentProfile = userProfile;
             ApplicationCore.Instance.ApplyCurrentUserProfile();
             if (ApplicationCore.Instance.Entities.ConfigurationSettings.DisplayBalloonTooltips) ApplicationCore.Instance.ShowNotificationWindow(null, ApplicationCore.Instance.Localization.LocalizeString("User profile") + ":\r\n" + ApplicationCore.Instance.UserProfiles.CurrentProfile.UserName);
