@@ -339,15 +339,18 @@ namespace GameplayTimeTracker.Tests
             File.Delete(applicationsFile);
             run.Do(() =>
             {
-                Page.AddGame("Elite", null, 4);
+                Game game = Page.AddGame("Elite", null, 4);
+                game.Statistics.LastRunDateTime = new DateTimeOffset(2020, 5, 14, 19, 30, 0, TimeSpan.FromHours(1));
+                game.SaveStatistics();
                 return Page.Later(Page.List, "ExportStatisticsToCSVFilesToolStripMenuItem_Click");
             });
 
-            // The message that tells where the files are is answered with OK.
+            // The message that tells where the files are is answered with OK. The last run is written in local time.
             Assert.True(run.WaitFor(() =>
             {
                 string file = Path.Combine(Core.Instance.AppDataPath, "Export", "Applications.csv");
-                return File.Exists(file) && File.ReadAllLines(file).Any(l => l.StartsWith("\"Elite\","));
+                return File.Exists(file) && File.ReadAllLines(file).Any(l => l.StartsWith("\"Elite\",")
+                    && l.Contains(new DateTime(2020, 5, 14, 18, 30, 0, DateTimeKind.Utc).ToLocalTime().ToString("dd.MM.yyyy HH:mm:ss")));
             }, DialogResult.OK));
             Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(applicationsFile), "Statistics.csv")));
         }

@@ -221,6 +221,25 @@ namespace GameplayTimeTracker.Tests
         }
 
         [Fact]
+        public void LastRunAtAnotherOffsetIsReadBackAtItsRealTime()
+        {
+            string[] shown = run.Do(() =>
+            {
+                var game = Page.AddGame("Far Cry", null, 1);
+                game.Statistics.LastRunDateTime = new DateTimeOffset(2020, 5, 14, 19, 30, 0, TimeSpan.FromHours(1));
+                game.SaveStatistics();
+                Core.Instance.Entities.ClearUserData();
+                Core.Instance.Entities.LoadUserData();
+
+                var page = Show<RecentGameUserControl>("Button10_Click");
+                Core.Instance.MainFormInstance.ShowLastApplication(Page.Game("Far Cry"));
+                return new[] { Page.Find<Label>(page, "lastRunLabel").Text, new DateTimeOffset(2020, 5, 14, 18, 30, 0, TimeSpan.Zero).LocalDateTime.ToShortTimeString() };
+            });
+
+            Assert.Contains(shown[1], shown[0]);
+        }
+
+        [Fact]
         public void ForcedApplicationsAreAddedByFileAndFromRecentlyUsedAndRemoved()
         {
             foreach (string file in new[] { "/tmp/gtt-forced.exe", "/tmp/gtt-recent.exe" })

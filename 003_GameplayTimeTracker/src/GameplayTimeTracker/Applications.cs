@@ -366,22 +366,22 @@ namespace GameplayTimeTracker
 
                     if (applicationRecord.StatFirstRunDateTimeUtc != null)
                     {
-                        // The value is stored as a DateTime plus an offset in ticks. For example,
-                        // 36,000,000,000 ticks is 1 hour, giving +01:00. The DateTimeOffset
-                        // constructor throws ArgumentException if the offset is not whole minutes,
-                        // lies beyond ±14 hours, or disagrees with a Utc or Local Kind on the
-                        // DateTime. When the column is null, FirstRunDateTime keeps whatever
-                        // Statistics started with.
+                        // The value is stored as the UTC time plus an offset in ticks. For example,
+                        // 36,000,000,000 ticks is 1 hour, giving +01:00. SQLite reads the UTC time
+                        // back as this machine's local time, which is then put at the offset;
+                        // ToOffset throws ArgumentException if the offset is not whole minutes or
+                        // lies beyond ±14 hours. When the column is null, FirstRunDateTime keeps
+                        // whatever Statistics started with.
                         application.Statistics.FirstRunDateTime =
-                            new DateTimeOffset(applicationRecord.StatFirstRunDateTimeUtc.Value,
-                            new TimeSpan(applicationRecord.StatFirstRunDateTimeOffset));
+                            new DateTimeOffset(applicationRecord.StatFirstRunDateTimeUtc.Value)
+                            .ToOffset(new TimeSpan(applicationRecord.StatFirstRunDateTimeOffset));
                     }
 
                     if (applicationRecord.StatLastRunDateTimeUtc != null)
                     {
                         application.Statistics.LastRunDateTime =
-                            new DateTimeOffset(applicationRecord.StatLastRunDateTimeUtc.Value,
-                            new TimeSpan(applicationRecord.StatLastRunDateTimeOffset));
+                            new DateTimeOffset(applicationRecord.StatLastRunDateTimeUtc.Value)
+                            .ToOffset(new TimeSpan(applicationRecord.StatLastRunDateTimeOffset));
                     }
 
                     // Runtimes are stored as ticks, 10,000,000 per second, so 54,000,000,000 ticks
