@@ -381,6 +381,9 @@ namespace GameplayTimeTracker
 
 		public void ShowNotificationWindow(string caption, string text)
 		{
+			if (notificationFormInstance == null) {
+				return;
+			}
 			notificationFormInstance.ShowNotificationWindow(caption, text, 5, NotificationMessageType.Information);
 		}
 
