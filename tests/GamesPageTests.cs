@@ -211,14 +211,16 @@ namespace GameplayTimeTracker.Tests
         {
             run.Do(() =>
             {
+                // Half-Life's time was only added by hand; Half-Life Source was run.
                 Page.AddGame("Half-Life", null, 10);
-                Page.AddGame("Half-Life Source", null, 5);
+                Page.AddGame("Half-Life Source", null, 5).Statistics.FirstRunDateTime = new DateTimeOffset(2020, 5, 1, 20, 0, 0, TimeSpan.Zero);
                 return Page.Menu("Half-Life Source", "MergeWithAnotherEntryToolStripMenuItem_Click");
             });
             Until(() => Page.AnswerEntries("@Half-Life"));
 
             Assert.True(SpinWait.SpinUntil(() => run.Do(() => Page.Row("Half-Life Source") == null), 10000));
             Assert.Equal(TimeSpan.FromHours(15).Ticks, run.Do(() => Page.Row("Half-Life").StatTotalFullRuntime));
+            Assert.Equal(new DateTimeOffset(2020, 5, 1, 20, 0, 0, TimeSpan.Zero), run.Do(() => Page.Game("Half-Life").Statistics.FirstRunDateTime));
         }
 
         [Fact]

@@ -48,9 +48,8 @@ namespace GameplayTimeTracker
         public void AddStatistics(ApplicationStatistics statistics)
         {
             RunCount += statistics.RunCount;
-            // With FirstRunDateTime at MinValue this condition is never true, so a fresh record
-            // keeps MinValue after merging.
-            if (statistics.FirstRunDateTime < FirstRunDateTime)
+            // A fresh record (FirstRunDateTime at MinValue) takes the merged record's first-run time.
+            if (FirstRunDateTime == DateTimeOffset.MinValue || statistics.FirstRunDateTime < FirstRunDateTime)
             {
                 FirstRunDateTime = statistics.FirstRunDateTime;
             }
