@@ -247,21 +247,36 @@ namespace GameplayTimeTracker.Tests
                 Front(game, "Super Game", fullscreen: true, gpuMemoryPercent: 75);
                 Detect(run);
                 run.Do(() => ((Game)Core.Instance.Entities.Applications.Items[0]).UserDataPath = Environment.GetEnvironmentVariable("GTT_TEST_SAVES"));
-                Front(StartProgram("othergame", "d3d9.dll"), "Other Game", fullscreen: true, gpuMemoryPercent: 75);
+                Process otherGame = StartProgram("othergame", "d3d9.dll");
+                Front(otherGame, "Other Game", fullscreen: true, gpuMemoryPercent: 75);
                 Detect(run);
 
                 // The backup runs in the background.
                 string savesFolder = Path.Combine(folder, "backups", run.Do(() => Core.Instance.UserProfiles.CurrentProfile.UserName), "Saved games", "Super Game");
+                Func<string[]> backedUp = () => Directory.Exists(savesFolder)
+                    ? Directory.GetFiles(savesFolder, "Backup *.zip").SelectMany(archive => { using (ZipArchive zip = ZipFile.OpenRead(archive)) return zip.Entries.Select(entry => entry.FullName).ToArray(); }).OrderBy(name => name).ToArray()
+                    : new string[0];
                 DateTime end = DateTime.Now.AddSeconds(90);
-                while (DateTime.Now < end && !(Directory.Exists(savesFolder) && Directory.GetFiles(savesFolder, "Backup *.zip").Length > 0))
+                while (DateTime.Now < end && backedUp().Length == 0)
                 {
                     Thread.Sleep(200);
                 }
 
-                using (ZipArchive zip = ZipFile.OpenRead(Directory.GetFiles(savesFolder, "Backup *.zip").Single()))
+                Assert.Equal(new[] { "slot1/game.sav" }, backedUp());
+
+                // A second session in the same minute adds its new save to that minute's archive.
+                File.WriteAllText(Path.Combine(saves, "slot2.sav"), "level 4");
+                Front(game, "Super Game", fullscreen: true, gpuMemoryPercent: 75);
+                Detect(run);
+                Front(otherGame, "Other Game", fullscreen: true, gpuMemoryPercent: 75);
+                Detect(run);
+                end = DateTime.Now.AddSeconds(90);
+                while (DateTime.Now < end && !backedUp().Contains("slot2.sav"))
                 {
-                    Assert.Equal(new[] { "slot1/game.sav" }, zip.Entries.Select(entry => entry.FullName).ToArray());
+                    Thread.Sleep(200);
                 }
+
+                Assert.Equal(new[] { "slot1/game.sav", "slot2.sav" }, backedUp());
             }
         }
 

@@ -79,11 +79,10 @@ namespace GameplayTimeTracker
                 }
 
                 // The name holds the time to the minute, e.g. "Backup 2024-03-05 1432.zip", so two
-                // runs in the same minute give the same name and the older archive is deleted.
+                // runs in the same minute give the same name and the files are added to that archive.
                 string archiveName = String.Format(UserDataBackupFileNameTemplate, DateTime.Now.ToString(CustomDateTimeFormat));
                 string archivePath = Path.Combine(productFoldePath, archiveName);
-                File.Delete(archivePath);    // Delete existing file.
-                using (var zip = new Ionic.Zip.ZipFile())
+                using (var zip = File.Exists(archivePath) ? Ionic.Zip.ZipFile.Read(archivePath) : new Ionic.Zip.ZipFile())
                 {
                     zip.StatusMessageTextWriter = tw;
                     zip.CompressionLevel = Ionic.Zlib.CompressionLevel.BestCompression;
@@ -104,7 +103,7 @@ namespace GameplayTimeTracker
                         {
                             entryName = string.Empty;
                         }
-                        zip.AddFile(fileName, entryName);
+                        zip.UpdateFile(fileName, entryName);
                     }
                     zip.Save(archivePath);
 
