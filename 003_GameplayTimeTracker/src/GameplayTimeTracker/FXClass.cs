@@ -7,7 +7,7 @@ namespace Support{
     public static Form FormDisable(this Form form){
       if(form==null)return null;
       if(form.IsDisposed)return null;
-      // A minimised or collapsed form has no client area to capture, so both calls do nothing.
+      // A minimised or collapsed form has no client area to capture, so this call does nothing.
       if(form.ClientSize.Width==0 || form.ClientSize.Height==0)
         return form;
       foreach(Control ctl in form.Controls){
@@ -56,8 +56,6 @@ namespace Support{
     public static void FormEnable(this Form form){
       if(form==null)return;
       if(form.IsDisposed)return;
-      if(form.ClientSize.Width==0 || form.ClientSize.Height==0)
-        return;
       foreach(Control ctl in form.Controls){
         if(ctl.Name=="_DisableForm_PictureBox"){
           ctl.Tag=(int)ctl.Tag-1;
@@ -66,7 +64,8 @@ namespace Support{
           if((int)ctl.Tag==0){
             ctl.Dispose();
             // Forces an immediate repaint so the live controls replace the grey snapshot at once.
-            form.Refresh();
+            if(form.ClientSize.Width!=0 && form.ClientSize.Height!=0)
+              form.Refresh();
           }
         }
       }
