@@ -1041,10 +1041,19 @@ namespace GameplayTimeTracker
             VerboseLog.LogEventToFile("DetectRunningUwpApplication started: process id = " + processId);
 
             // This is a reference comparison with the package object found on the previous tick.
-            // The same running package means the session is already active and nothing else is
-            // needed.
+            // The same running package means the session is already active, so it is only
+            // resumed and maintained.
             if (runningPackage != null && runningPackage == this.detectedUwpPackage)
             {
+                if (!ApplicationCore.Instance.Entities.ConfigurationSettings.MonitorDetectedApplicationsRunningInTheBackground)
+                {
+                    // Resume full-time session of detected application.
+                    ApplicationCore.Instance.Entities.Applications.ResumeMonitoringRunningApplication();
+                    this.userInputDetector.ResumeGameControllerUsageDetection();
+                }
+
+                ApplicationCore.Instance.SpeakElapsedTimeOfRunningApplication();
+                ApplicationCore.Instance.IndicateApplicationExecution(true);
                 return;
             }
 
