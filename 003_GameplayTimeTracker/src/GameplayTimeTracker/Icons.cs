@@ -151,7 +151,10 @@ namespace GameplayTimeTracker
                     // images stored as PNG; smaller sizes are left to Icon to pick from the file.
                     if (bestIconInfo.Width == 256)
                     {
-                        iconBitmap = new Bitmap(ms);
+                        using (var decoded = new Bitmap(ms))
+                        {
+                            iconBitmap = new Bitmap(decoded);
+                        }
                     }
                     else
                     {
@@ -306,7 +309,7 @@ namespace GameplayTimeTracker
                 {
                     // The thumbnail is tried first as a normal image, then as an icon; any failure
                     // in either attempt simply leaves image null.
-                    try { image = new Bitmap(s, false); }
+                    try { using (var decoded = new Bitmap(s, false)) { image = new Bitmap(decoded); } }
                     catch
                     {
                     }
@@ -470,8 +473,11 @@ namespace GameplayTimeTracker
             {
                 var entry = (ResourcesWinApi.GrpIconDirEntry)Marshal.PtrToStructure(dataOffset + (entrySize * i), typeof(ResourcesWinApi.GrpIconDirEntry));
                 
+                int entryWidth = entry.bWidth == 0 ? 256 : entry.bWidth;
+                int entryHeight = entry.bHeight == 0 ? 256 : entry.bHeight;
+
                 // They want an exact match, we found one (in theory)
-                if (entry.bWidth == iconSize && entry.bHeight == iconSize)
+                if (entryWidth == iconSize && entryHeight == iconSize)
                 {
                     if (entry.wBitCount > bestWidth)
                     {
@@ -481,9 +487,9 @@ namespace GameplayTimeTracker
                 }
 
                 // Fallback tracking: among entries of the widest size seen so far, keep the
-                // deepest bit count. A width of 0 in the directory means 256, so 256-pixel entries
-                // only count while nothing wider than 0 has been seen.
-                if (entry.bWidth == putativeWidth)
+                // deepest bit count. A width of 0 in the directory means 256 and is counted as
+                // such.
+                if (entryWidth == putativeWidth)
                 {
                     if (entry.wBitCount > bestDepth)
                     {
@@ -494,9 +500,9 @@ namespace GameplayTimeTracker
 
                 // A wider entry restarts the fallback with its own depth, e.g. widths 16, 32, 48
                 // leave the 48 entry chosen.
-                if (entry.bWidth > putativeWidth)
+                if (entryWidth > putativeWidth)
                 {
-                    putativeWidth = entry.bWidth;
+                    putativeWidth = entryWidth;
                     bestDepth = entry.wBitCount;
                     bestPutativeInsertionPointID = entry.nId;
                 }
