@@ -155,9 +155,9 @@ namespace GameplayTimeTracker
 
             // Prefering rows
 
-            int iPerRow = (this.Width - Support.Drawing.ScaleToDesktopDpi(4, ApplicationCore.Instance.DesktopDpi)) / Support.Drawing.ScaleToDesktopDpi(54, ApplicationCore.Instance.DesktopDpi);
-            // Icons per row come from the form width. With unscaled values and a width of 166,
-            // (166 - 4) / 54 = 3 per row. The row count then sets the height as the groups panel
+            int iPerRow = (this.ClientSize.Width + Support.Drawing.ScaleToDesktopDpi(4, ApplicationCore.Instance.DesktopDpi)) / Support.Drawing.ScaleToDesktopDpi(54, ApplicationCore.Instance.DesktopDpi);
+            // Icons per row come from the client width. With unscaled values and a width of 166,
+            // (166 + 4) / 54 = 3 per row. The row count then sets the height as the groups panel
             // height plus rows * 54 + 4.
             int iPagesCount = Support.Math.GetPagesCount(Apps.Count, iPerRow);
 
