@@ -241,6 +241,7 @@ namespace GamePlayTimeTracker
 
 			MyApplication Entry;
 			MyApplicationType EntryType;
+			XmlReader Reader = null;
 
 			// A missing file is not an error for a real load: true is returned and the current
 			// list is left untouched. A test read has no such check, so a missing file makes it
@@ -262,7 +263,6 @@ namespace GamePlayTimeTracker
 					this.Entries.Clear();
 				}
 
-				XmlReader Reader;
 				MyXmlReader AppReader;
 
 				Reader = XmlReader.Create(FileName);
@@ -766,6 +766,10 @@ namespace GamePlayTimeTracker
 			catch
 			{
 				// Any parse error, missing element or I/O error ends up here.
+				if (Reader != null)
+				{
+					Reader.Close();
+				}
 				return false;
 			}
 		}
