@@ -57,6 +57,7 @@ namespace GameplayTimeTracker
             }
             else
             {
+                StartCloseTimer();
                 CloseTimer_Tick(closeTimer, EventArgs.Empty);
             }
         }
