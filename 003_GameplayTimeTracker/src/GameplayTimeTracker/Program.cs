@@ -124,9 +124,9 @@ namespace GameplayTimeTracker
 			// Unsubscribed first so the session wrap-up runs at most once from this handler.
 			SystemEvents.SessionEnded -= SystemEvents_SessionEnded;
 
-			// Only a system shutdown ends the session here; other reasons rely on the save after
-			// the message loop.
-			if (e.Reason == SessionEndReasons.SystemShutdown)
+			// Logoff and system shutdown both end the session here; the process may be ended
+			// before the save after the message loop runs.
+			if (e.Reason == SessionEndReasons.SystemShutdown || e.Reason == SessionEndReasons.Logoff)
 			{
 				Log.LogEventToFile("Windows session is ended");
 				// wrap-up the last session
