@@ -90,6 +90,8 @@ namespace GameplayTimeTracker.Tests
             {
                 run.Do(() =>
                 {
+                    // Player has played today.
+                    Core.Instance.Entities.Statistics.TodayStatistics.RunCount = 2;
                     Page.Call(Core.Instance.MainFormInstance, "Button12_Click", null, EventArgs.Empty);
                     return Page.Later(Page.Find<SettingsUserControl>(Core.Instance.MainFormInstance, "menuSettingsUserControl"), "addUserProfileButton_Click");
                 });
@@ -114,6 +116,8 @@ namespace GameplayTimeTracker.Tests
 
                 // Alice's database is there and has no window size; the main window's closing saved it in the profile left.
                 Assert.Equal(new[] { false, true }, sizeSaved);
+                // Alice's today starts empty, in her list of days.
+                Assert.True(run.Do(() => Core.Instance.Entities.Statistics.TodayStatistics.RunCount == 0 && Core.Instance.Entities.Statistics.Items.Contains(Core.Instance.Entities.Statistics.TodayStatistics)));
             }
         }
 

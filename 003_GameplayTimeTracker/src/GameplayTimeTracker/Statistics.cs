@@ -82,6 +82,7 @@ namespace GameplayTimeTracker
 		{
 			// Also drops today's entry; the next TodayStatistics get creates a fresh one.
 			this.items.Clear();
+			this.todayStatistics = null;
 
 			loaded = false;
 		}
