@@ -366,7 +366,7 @@ public class StatisticsUserControl : System.Windows.Forms.UserControl
 		{
 			if (maxValue > 0)
 			{
-				barWidth = System.Convert.ToInt32(e.CellBounds.Width * value / maxValue);
+				barWidth = System.Convert.ToInt32(e.CellBounds.Width * (double)value / maxValue);
 			}
 		}
 		// Draw the cell
