@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.IO;
 using System.Resources;
+using System.Security;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -63,7 +64,7 @@ namespace Support
                 {
                     Key = element.Key.ToString().Replace("$this", "this");
                     fileOut.WriteLine("<data name=" + "\"" + FormName + "." + Key + "\"" + " xml:space=" + "\"" + "preserve\"" + ">");
-                    fileOut.WriteLine("<value>" + element.Value + "</value>");
+                    fileOut.WriteLine("<value>" + SecurityElement.Escape((string)element.Value) + "</value>");
                     fileOut.WriteLine("</data>");
                 }
             }
