@@ -626,18 +626,20 @@ namespace Support
 		{
 			// Upper-casing first keeps the letters within the 'A'-'F' range GetHexVal expects.
 			using (MemoryStream stream = new MemoryStream(SupportStrings.BinHexStringToByteArray(binHexString.ToUpperInvariant())))
+			using (Bitmap loaded = new Bitmap(stream))
 			{
-				// GDI+ needs the stream for the Bitmap's whole life; disposing it here can make
-				// later use of the bitmap fail.
-				return new Bitmap(stream);
+				// GDI+ needs the stream for the loaded Bitmap's whole life, so a copy that does
+				// not depend on the stream is returned before the stream is disposed.
+				return new Bitmap(loaded);
 			}
 		}
 
 		public static Bitmap LoadBitmapFromByteArray(byte[] data)
 		{
 			using (MemoryStream stream = new MemoryStream(data))
+			using (Bitmap loaded = new Bitmap(stream))
 			{
-				return new Bitmap(stream);
+				return new Bitmap(loaded);
 			}
 		}
 
