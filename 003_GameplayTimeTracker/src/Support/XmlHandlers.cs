@@ -219,7 +219,13 @@ namespace Support
         {
             if ( xmlWriter != null )
             {
-                xmlWriter.Close();
+                try
+                {
+                    xmlWriter.Close();
+                }
+                catch
+                {
+                }
                 xmlWriter = null;
             }
         }
