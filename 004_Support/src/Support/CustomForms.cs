@@ -404,6 +404,12 @@ namespace Support
               MessageBox.Show("You must set value of field [" + _dataEntries[i].label + "]!", "Data input error", MessageBoxButtons.OK, MessageBoxIcon.Error);
               return;
             }
+            // an empty optional field gives no value
+            if (textBox.Text == "")
+            {
+              _dataEntries[i].result = null;
+              break;
+            }
             // check type
             try
             {
@@ -423,6 +429,12 @@ namespace Support
             {
               MessageBox.Show("You must set value of field [" + _dataEntries[i].label + "]!", "Data input error", MessageBoxButtons.OK, MessageBoxIcon.Error);
               return;
+            }
+            // an empty optional field gives no value
+            if (textBox.Text == "")
+            {
+              _dataEntries[i].result = null;
+              break;
             }
             // check type
             try
@@ -525,9 +537,9 @@ namespace Support
       value = value.Trim();
       // process before '-'
       string[] words = value.Split('-');
-      foreach (string s in words)
-        value = value.Replace(s, SmartCaseWord(s));
-      return value;
+      for (int i = 0; i < words.Length; i++)
+        words[i] = SmartCaseWord(words[i]);
+      return string.Join("-", words);
     }
 
 
@@ -548,6 +560,8 @@ namespace Support
       // longest; "12ab" gives 12 and "ab", returning "13ab".
       for (int i = 1; i <= value.Length; i++)
       { // extract digits
+        if (char.IsWhiteSpace(value[i - 1]))
+          break;
         try
         { // check for up
           // A leading sign or space also parses, so "-5x" gives -4x; a prefix beyond int range
