@@ -156,7 +156,9 @@ namespace Support {
                     } else {
                         cultureName = cultureExtension.Substring(1);
                     }
-                    LoadFromResourceFile(resourceFileName, cultureName);
+                    if (!LoadFromResourceFile(resourceFileName, cultureName)) {
+                        return false;
+                    }
                 }
                 return true;
             } catch (Exception ex) when (ex.GetType() != typeof(OutOfMemoryException)) {
@@ -227,12 +229,15 @@ namespace Support {
                         p.Start();
                         p.BeginOutputReadLine();
                         p.BeginErrorReadLine();
-                        // Waits at most 60 seconds; ExitCode is then read whether or not the
-                        // process has finished.
-                        p.WaitForExit(60000);
-                        // Only an exit code of -1 counts as failure; other nonzero codes are
-                        // passed over.
-                        if (p.ExitCode == -1) {
+                        // Waits at most 60 seconds; a process still running then is stopped and
+                        // the save fails.
+                        if (!p.WaitForExit(60000)) {
+                            p.Kill();
+                            Log.LogEventToFile("Resource generator timed out!");
+                            return false;
+                        }
+                        // Any nonzero exit code counts as failure.
+                        if (p.ExitCode != 0) {
                             Log.LogEventToFile("Resource generator encountered an error!");
                             return false;
                         }
@@ -255,22 +260,22 @@ namespace Support {
         }
 
         /// <summary>
-        /// Parses "key = value" lines, treating lines starting with "#" or ";" as comments; returns
-        /// false at the first line without "=" or with an empty key.
+        /// Parses "key = value" lines, treating lines starting with "#" or ";" as comments and
+        /// skipping blank lines; returns false at the first other line without "=" or with an
+        /// empty key.
         /// </summary>
         private bool LoadFromResourceFile(string resourceFileName, string cultureName) {
             string[] resourceFileContents = File.ReadAllLines(resourceFileName);
             MyDictionaryItem myDictionaryItem;
             string comment = null;
             for (int i = 0; i < resourceFileContents.Length; i++) {
-                // A blank line trims to empty, has no "=", and so fails the file as a missing
-                // equal sign.
+                // A blank line trims to empty and is skipped.
                 string trimmedText = resourceFileContents[i].Trim();
                 if (trimmedText.StartsWith("#", StringComparison.OrdinalIgnoreCase) || trimmedText.StartsWith(";", StringComparison.OrdinalIgnoreCase)) {
                     // Only the last comment line before an entry is kept; earlier ones are
                     // overwritten.
                     comment = trimmedText.Substring(1).Trim();
-                } else {
+                } else if (trimmedText.Length > 0) {
                     int equalSignPosition = trimmedText.IndexOf('=');
                     if (equalSignPosition == -1) {
                         Log.LogEventToFile(string.Format("Error: {0} (line {1}, resource file \"{2}\")", "Equal sign is missing", i + 1, resourceFileName));
@@ -292,12 +297,12 @@ namespace Support {
                     if (cultureName == "en" && !string.IsNullOrWhiteSpace(comment)) {
                         myDictionaryItem.Comment = comment;
                     }
-                    // An empty value adds no translation and keeps the pending comment for the
-                    // next entry; a culture repeated for one key throws from Add.
+                    // An empty value adds no translation; the pending comment is cleared after
+                    // every entry; a culture repeated for one key throws from Add.
                     if (!string.IsNullOrEmpty(trimmedTextValuePart)) {
                         myDictionaryItem.Values.Add(cultureName, trimmedTextValuePart);
-                        comment = null;
                     }
+                    comment = null;
                 }
             }
             return true;
