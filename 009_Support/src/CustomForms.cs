@@ -544,6 +544,11 @@ namespace Support
 								MessageBoxIcon.Hand);
 							return;
 						}
+						if (txtEntry.Text == "")
+						{
+							_dataEntries[i].result = null;
+							break;
+						}
 						try
 						{
 							// Convert uses the current culture, so the decimal separator depends
@@ -573,6 +578,11 @@ namespace Support
 								MessageBoxButtons.OK,
 								MessageBoxIcon.Hand);
 							return;
+						}
+						if (txtEntry.Text == "")
+						{
+							_dataEntries[i].result = null;
+							break;
 						}
 						try
 						{
@@ -711,7 +721,7 @@ namespace Support
 
 		/// <summary>
 		/// Capitalises each hyphen-separated part after trimming, so "ivan-petrov" becomes
-		/// "Ivan-Petrov". Replace changes every occurrence of a part, not only its own position.
+		/// "Ivan-Petrov".
 		/// </summary>
 		public static string SmartCaseWords(string value)
 		{
@@ -721,10 +731,10 @@ namespace Support
 			value = value.Trim();
 
 			string[] subStringList = value.Split('-');
-			foreach (string s in subStringList)
-				value = value.Replace(s, SmartCaseWord(s));
+			for (int i = 0; i < subStringList.Length; i++)
+				subStringList[i] = SmartCaseWord(subStringList[i]);
 			
-			return value;
+			return string.Join("-", subStringList);
 		}
 
 		/// <summary>
@@ -742,6 +752,8 @@ namespace Support
 			bool ready = false;
 			for (int j = 1; j <= value.Length; j++)
 			{
+				if (char.IsWhiteSpace(value[j - 1]))
+					break;
 				try
 				{
 					i = Convert.ToInt32(value.Substring(0, j));
