@@ -55,7 +55,7 @@ namespace Support
 					skey = d.Key.ToString().Replace("$this", "this");
 					sw.WriteLine("<data name=\"" + FormName + "." + skey + "\" xml:space=\"preserve\">");
 					sw.WriteLine("<value>" + 
-						d.Value + 
+						System.Security.SecurityElement.Escape((string)d.Value) + 
 						"</value>");
 					sw.WriteLine("</data>");
 				}
