@@ -340,6 +340,7 @@ namespace Support
 				catch (SocketException e)
 				{
 					OnSocketException(e, this);
+					return;
 				}
 				catch
 				{
@@ -477,7 +478,14 @@ namespace Support
 			protected virtual void ProcessIncomingData()
 			{
 				// user-defined event handler
-				if (OnGenericReceive != null)
+				if (OnGenericReceive != null && GenericClient.USE_MEMORY_STREAM)
+				{
+					byte[] byteArray = dataMemoryStream.ToArray();
+
+					OnGenericReceive(this, byteArray);
+					dataMemoryStream.SetLength(0);
+				}
+				else if (OnGenericReceive != null)
 				{
 					byte[] byteArray = new byte[dataStream.Length];
 					dataStream.Seek(0);
