@@ -64,7 +64,7 @@ namespace Support
 				serverName = Name;
 				serverPort = Port;
 				
-				remoteClients = new ArrayList();
+				remoteClients = ArrayList.Synchronized(new ArrayList());
 			}
 			~GenericServer()
 			{
@@ -286,6 +286,16 @@ namespace Support
 				catch (SocketException exception)
 				{
 					this.OnSocketException(exception, null);
+					try
+					{
+						serverSocket.Close();
+					}
+					catch { }
+					serverSocket = null;
+					if (OnError != null)
+					{
+						OnError(exception);
+					}
 					return;
 				}
 				if (!serverSocket.IsBound)
@@ -383,7 +393,7 @@ namespace Support
 				else
 				{
 					// implicit send-to-all
-					foreach (GenericRemoteClient currentClient in remoteClients)
+					foreach (GenericRemoteClient currentClient in remoteClients.ToArray())
 					{
 						InternalSend(currentClient, Data, AsynchronousOperation);
 					}
