@@ -361,6 +361,35 @@ namespace Support
 					// parameter value
 					switch(paramType)
 					{
+						case MessageParamType.Byte:
+							if (Data.Length - current < 2)
+								return null; // corrupt packet
+							result.Add(new MessageParam(paramNameString, MessageParamType.Byte, (byte)BitConverter.ToInt16(Data, current)));
+							current += 2;
+							break;
+
+						case MessageParamType.UnicodeString:
+							if (Data.Length - current < 4)
+								return null; // corrupt packet
+							current += 4; // character count
+							BinaryReader unicodeReader = new BinaryReader(new MemoryStream(Data, current, Data.Length - current), Encoding.UTF8);
+							string unicodeValue;
+							try
+							{
+								unicodeValue = unicodeReader.ReadString();
+							}
+							catch (IOException)
+							{
+								return null; // corrupt packet
+							}
+							catch (FormatException)
+							{
+								return null; // corrupt packet
+							}
+							current += (int)unicodeReader.BaseStream.Position;
+							result.Add(new MessageParam(paramNameString, MessageParamType.UnicodeString, unicodeValue));
+							break;
+
 						case MessageParamType.Int32:
 							if (Data.Length - current < 4)
 								return null; // corrupt packet
@@ -485,10 +514,9 @@ namespace Support
 								return true;
 							case "transfer file":
 							case "transfer file block":
+							case "transfer file abort":
 								// command processed by the higher level
 								return true;
-							case "transfer file abort":
-								break;
 							default:
 								// command not recognized
 								return false;
