@@ -162,7 +162,7 @@ namespace Support
 					catch (System.FormatException) { SkipFirstByte(dataStream); continue; }
 					catch (System.OverflowException) { SkipFirstByte(dataStream); continue; }
 
-					if (messageSize <= 0 || messageSize > MAX_PACKET_SIZE)
+					if (messageSize < 0 || messageSize > MAX_PACKET_SIZE)
 					{
 						SkipFirstByte(dataStream);
 						continue;
