@@ -249,7 +249,7 @@ namespace Support
 								{
 									if (tx_item.Name == "key")
 									{
-										key = tx_item.ChildNodes[0].Value;
+										key = tx_item.InnerText;
 									}
 									else if (tx_item.Name == "translation")
 									{
@@ -259,11 +259,11 @@ namespace Support
 										{
 											if (trans_item.Name == "culture")
 											{
-												culture = trans_item.ChildNodes[0].Value;
+												culture = trans_item.InnerText;
 											}
 											else if (trans_item.Name == "value")
 											{
-												value = trans_item.ChildNodes[0].Value;
+												value = trans_item.InnerText;
 											}
 										}
 										if (culture != null && value != null) 
