@@ -136,7 +136,7 @@ namespace Support
         void CreateRemoteService(string channelName)
         {
             IDictionary properties = new ListDictionary();
-            properties["authorizedGroupName"] = "Everyone";
+            properties["authorizedGroupName"] = WindowsIdentity.GetCurrent().Name;
             properties["secure"] = "false";
             properties["name"] = channelName;
             properties["portName"] = channelName;
