@@ -474,9 +474,13 @@ namespace Support
                 return;
               }
 
-            // An empty text fails Convert.ToDecimal and is reported as invalid, so a FloatData
-            // field is never accepted empty, even when not required. Parsing follows the current
+            // An empty field that is not required gives no value. Parsing follows the current
             // culture.
+            if (textBox.Text == string.Empty)
+            {
+              dataEntries[i].Result = null;
+              break;
+            }
             try
             {
               dataEntries[i].Result = Convert.ToDecimal(textBox.Text);
@@ -499,8 +503,13 @@ namespace Support
                 return;
               }
 
-            // An empty text fails here as well. Values outside Int32, such as "2147483648",
-            // overflow and are reported as invalid.
+            // An empty field that is not required gives no value. Values outside Int32, such as
+            // "2147483648", overflow and are reported as invalid.
+            if (textBox.Text == string.Empty)
+            {
+              dataEntries[i].Result = null;
+              break;
+            }
             try
             {
               dataEntries[i].Result = Convert.ToInt32(textBox.Text);
