@@ -625,13 +625,7 @@ namespace Support
 		public static Bitmap LoadBitmapFromBinHexString(string binHexString)
 		{
 			// Upper-casing first keeps the letters within the 'A'-'F' range GetHexVal expects.
-			using (MemoryStream stream = new MemoryStream(SupportStrings.BinHexStringToByteArray(binHexString.ToUpperInvariant())))
-			using (Bitmap loaded = new Bitmap(stream))
-			{
-				// GDI+ needs the stream for the loaded Bitmap's whole life, so a copy that does
-				// not depend on the stream is returned before the stream is disposed.
-				return new Bitmap(loaded);
-			}
+			return LoadBitmapFromByteArray(SupportStrings.BinHexStringToByteArray(binHexString.ToUpperInvariant()));
 		}
 
 		public static Bitmap LoadBitmapFromByteArray(byte[] data)
@@ -639,6 +633,8 @@ namespace Support
 			using (MemoryStream stream = new MemoryStream(data))
 			using (Bitmap loaded = new Bitmap(stream))
 			{
+				// GDI+ needs the stream for the loaded Bitmap's whole life, so a copy that does
+				// not depend on the stream is returned before the stream is disposed.
 				return new Bitmap(loaded);
 			}
 		}
