@@ -1045,15 +1045,7 @@ namespace GameplayTimeTracker
             // resumed and maintained.
             if (runningPackage != null && runningPackage == this.detectedUwpPackage)
             {
-                if (!ApplicationCore.Instance.Entities.ConfigurationSettings.MonitorDetectedApplicationsRunningInTheBackground)
-                {
-                    // Resume full-time session of detected application.
-                    ApplicationCore.Instance.Entities.Applications.ResumeMonitoringRunningApplication();
-                    this.userInputDetector.ResumeGameControllerUsageDetection();
-                }
-
-                ApplicationCore.Instance.SpeakElapsedTimeOfRunningApplication();
-                ApplicationCore.Instance.IndicateApplicationExecution(true);
+                MaintainDetectedUwpApplication();
                 return;
             }
 
@@ -1161,22 +1153,29 @@ namespace GameplayTimeTracker
                 // foreground. The session is resumed instead of restarted.
                 if (uwpApplication == this.detectedUwpApplication)
                 {
-                    // Maintain existing detected application.
-                    if (!ApplicationCore.Instance.Entities.ConfigurationSettings.MonitorDetectedApplicationsRunningInTheBackground)
-                    {
-                        // Resume full-time session of detected application.
-                        ApplicationCore.Instance.Entities.Applications.ResumeMonitoringRunningApplication();
-                        this.userInputDetector.ResumeGameControllerUsageDetection();
-                    }
-
-                    ApplicationCore.Instance.SpeakElapsedTimeOfRunningApplication();
-                    ApplicationCore.Instance.IndicateApplicationExecution(true);
+                    MaintainDetectedUwpApplication();
                     return;
                 }
             }
 
             // Start full-time session of detected application.
             SwitchToUwpApplication(uwpApplication, runningPackage, processId);
+        }
+
+        /// <summary>
+        /// Maintains existing detected UWP application that is in the foreground again.
+        /// </summary>
+        private void MaintainDetectedUwpApplication()
+        {
+            if (!ApplicationCore.Instance.Entities.ConfigurationSettings.MonitorDetectedApplicationsRunningInTheBackground)
+            {
+                // Resume full-time session of detected application.
+                ApplicationCore.Instance.Entities.Applications.ResumeMonitoringRunningApplication();
+                this.userInputDetector.ResumeGameControllerUsageDetection();
+            }
+
+            ApplicationCore.Instance.SpeakElapsedTimeOfRunningApplication();
+            ApplicationCore.Instance.IndicateApplicationExecution(true);
         }
 
         /// <summary>
