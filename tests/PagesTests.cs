@@ -365,6 +365,15 @@ namespace GameplayTimeTracker.Tests
             });
             Until(() => Answer("[Third]", DialogResult.OK));
             Until(() => !Profiles().Contains("Third"));
+
+            // With no profile selected, Edit and Delete do nothing.
+            run.Do(() =>
+            {
+                var page = Page.Find<SettingsUserControl>(Core.Instance.MainFormInstance, "menuSettingsUserControl");
+                Page.Find<ListBox>(page, "userProfilesListBox").SelectedIndex = -1;
+                Page.Call(page, "editUserProfileButton_Click", null, EventArgs.Empty);
+                return Page.Call(page, "removeUserProfileButton_Click", null, EventArgs.Empty);
+            });
             Assert.Equal(new[] { current, current }, run.Do(() => new[] { Profiles() }.Concat(Core.Instance.UserProfiles.Items.Select(p => p.UserName)).ToArray()));
         }
 

@@ -170,7 +170,8 @@ namespace GameplayTimeTracker
 		/// </summary>
 		private void editUserProfileButton_Click(object sender, System.EventArgs e)
 		{
-			// Get selected user profile
+			// Get selected user profile; with none selected there is nothing to do
+			if (this.userProfilesListBox.SelectedIndex == -1) return;
 			string userName = this.userProfilesListBox.Items[this.userProfilesListBox.SelectedIndex].ToString();
 
 			// Get user input
@@ -238,7 +239,8 @@ namespace GameplayTimeTracker
 		/// </summary>
 		private void removeUserProfileButton_Click(object sender, System.EventArgs e)
 		{
-			// Get selected user profile
+			// Get selected user profile; with none selected there is nothing to do
+			if (this.userProfilesListBox.SelectedIndex == -1) return;
 			string userName = this.userProfilesListBox.Items[this.userProfilesListBox.SelectedIndex].ToString();
 			
 			// The current profile cannot be removed. The comparison here is case-sensitive.
