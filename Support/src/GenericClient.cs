@@ -150,8 +150,9 @@ namespace Support
 
 			public object Tag = null;
 
-			// private static list of clients
+			// private static list of clients, held weakly so that a dropped client is finalized
 			private static ArrayList localClients = new ArrayList();
+			private readonly WeakReference localClientsEntry;
 			// timer for keep-alive checks
 			private static System.Timers.Timer connectionsTimer = null;
 
@@ -162,7 +163,8 @@ namespace Support
 			// construction and destruction
 			public GenericLocalClient(string Address, int Port)
 			{
-				localClients.Add(this);
+				localClientsEntry = new WeakReference(this);
+				localClients.Add(localClientsEntry);
 
 				if (GenericServer.connectionTestInterval > 0)
 				{
@@ -179,7 +181,7 @@ namespace Support
 			}
 			~GenericLocalClient()
 			{
-				localClients.Remove(this);
+				localClients.Remove(localClientsEntry);
 
 				if (localClients.Count == 0)
 				{
@@ -232,7 +234,11 @@ namespace Support
 
 				for (int localClientsIndex = 0; localClientsIndex < localClients.Count; localClientsIndex++)
 				{
-					localClient = (GenericLocalClient)localClients[localClientsIndex];
+					localClient = (GenericLocalClient)((WeakReference)localClients[localClientsIndex]).Target;
+					if (localClient == null)
+					{
+						continue;
+					}
 
 					if (localClient.lastTestTimestamp != DateTime.MinValue)
 					{
